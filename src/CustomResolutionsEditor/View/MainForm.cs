@@ -1,15 +1,10 @@
 using ActiproSoftware.ComponentModel;
 using ActiproSoftware.SyntaxEditor;
 using ActiproSoftware.SyntaxEditor.Addons.CSharp;
-using ActiproSoftware.SyntaxEditor.Addons.CSharp.Dom;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom;
 using ActiproSoftware.SyntaxEditor.Addons.Dynamic;
-using ActiproSoftware.SyntaxEditor.Addons.Web;
-using ActiproSoftware.SyntaxEditor.Addons.Web.Dom;
 using ActiproSoftware.SyntaxEditor.Addons.Xml;
-using ActiproSoftware.SyntaxEditor.Addons.Xml.Dom;
 using ActiproSoftware.WinUICore;
-using BugSlayerNETClient4;
 using CustomResolutionsEditor.Model;
 using CustomResolutionsEditor.Properties;
 using CustomResolutionsEditor.View.EditorOptions;
@@ -309,10 +304,9 @@ namespace CustomResolutionsEditor.View
                 // Stop the semantic parser service
                 SemanticParserService.Stop();
 
+                dotNetProjectResolver.PruneCache();
                 // Stop the background resource loader
                 dotNetProjectResolver.Dispose();
-                // The resolver is disposed before PruneCache is called on the cache it used.
-                dotNetProjectResolver.PruneCache();
 
                 RegHelpers.SaveRegistryString(RegMain, "CREditor_Height", CREditor_Height.ToString());
                 RegHelpers.SaveRegistryString(RegMain, "CREditor_Width", CREditor_Width.ToString());
@@ -613,7 +607,7 @@ namespace CustomResolutionsEditor.View
                 dialog.FileName = Properties.Resources.FolderSelection;
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    path = dialog.FileName;
+                    path = Path.GetDirectoryName(dialog.FileName);
                     result = true;
                 }
                 else
@@ -2473,9 +2467,9 @@ namespace CustomResolutionsEditor.View
                     {
                         maxMesSize = slen;
                     }
-                    // CodeDOM error lines are 1-based, hence the -1 to index Lines. The column is
-                    // added as it stands to the line's start offset.
-                    lvItem.Tag = new TextRange(this.editor.Document.Lines[_compilerError.Line - 1].StartOffset + _compilerError.Column);
+                    // CodeDOM error lines and columns are 1-based, hence the -1 to index Lines
+                    // and to offset into the line.
+                    lvItem.Tag = new TextRange(this.editor.Document.Lines[_compilerError.Line - 1].StartOffset + _compilerError.Column - 1);
                     errorsListView.Items.Add(lvItem);
                 }
                 this.messageColumnHeader.Width = maxMesSize;

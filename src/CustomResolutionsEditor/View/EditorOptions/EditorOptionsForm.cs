@@ -279,6 +279,7 @@ namespace CustomResolutionsEditor.View.EditorOptions {
 			MinimizeBox = false;
 			Name = "EditorOptionsForm";
 			ShowInTaskbar = false;
+			Move += new System.EventHandler(this.ColorButtonsMove);
 			ResumeLayout(false);
 			PerformLayout();
 
