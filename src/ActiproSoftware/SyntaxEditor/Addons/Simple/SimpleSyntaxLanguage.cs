@@ -56,6 +56,7 @@ function IncrementAndMultiply(x, y) {
 			this.HighlightingStyles.Add(new HighlightingStyle("KeywordStyle", null, Color.Blue, Color.Empty));
 			this.HighlightingStyles.Add(new HighlightingStyle("CommentStyle", null, Color.Green, Color.Empty));
 			this.HighlightingStyles.Add(new HighlightingStyle("NumberStyle", null, Color.Purple, Color.Empty));
+			this.HighlightingStyles.Add(new HighlightingStyle("DefaultStyle", null, Color.Empty, Color.Empty));
 
 			// Define lexical states
 			//
@@ -64,9 +65,6 @@ function IncrementAndMultiply(x, y) {
 			// Assign lexical state defaults
 			//
 			this.DefaultLexicalState = this.LexicalStates["DefaultState"];
-			// The style is looked up by the name "DefaultStyle", which this constructor never
-			// adds, so it must already be present in HighlightingStyles from the base class or the
-			// lookup finds nothing.
 			this.LexicalStates["DefaultState"].DefaultHighlightingStyle = this.HighlightingStyles["DefaultStyle"];
 		}
 

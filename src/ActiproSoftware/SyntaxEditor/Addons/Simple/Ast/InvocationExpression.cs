@@ -1,0 +1,60 @@
+namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
+{
+	using ActiproSoftware.SyntaxEditor.ParserGenerator;
+
+	/// <summary>
+	/// Represents a Simple language function call: <c>Name(arguments)</c>.
+	/// </summary>
+	public class InvocationExpression : Expression
+	{
+
+		/// <summary>
+		/// The context IDs of the function name and of the arguments.
+		/// </summary>
+		public const byte NameContextID = 5;
+		public const byte ArgumentContextID = 6;
+
+		#region Constructors/Destructors
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="InvocationExpression"/> class.
+		/// </summary>
+		/// <param name="textRange">The range of text spanned by the <see cref="AstNode"/>.</param>
+		public InvocationExpression(TextRange textRange) : base(textRange)
+		{
+		}
+
+		#endregion
+
+		#region Properties
+
+		/// <summary>
+		/// Gets the argument expressions.
+		/// </summary>
+		public IAstNodeList Arguments
+		{
+			get { return new AstNodeListWrapper(this, ArgumentContextID); }
+		}
+
+		/// <summary>
+		/// Gets or sets the name of the called function.
+		/// </summary>
+		public Identifier Name
+		{
+			get { return this.GetChildNode(NameContextID) as Identifier; }
+			set { this.ChildNodes.Replace(value, NameContextID); }
+		}
+
+		/// <summary>
+		/// Gets the <see cref="SimpleNodeType"/> that identifies the specific node type.
+		/// </summary>
+		public override SimpleNodeType NodeType
+		{
+			get { return SimpleNodeType.InvocationExpression; }
+		}
+
+		#endregion
+
+	}
+
+}

@@ -1,0 +1,51 @@
+namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
+{
+
+	/// <summary>
+	/// Represents a Simple language expression that names a variable or parameter.
+	/// </summary>
+	public class SimpleNameExpression : Expression
+	{
+
+		/// <summary>
+		/// The context ID of the name.
+		/// </summary>
+		public const byte NameContextID = 5;
+
+		#region Constructors/Destructors
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="SimpleNameExpression"/> class.
+		/// </summary>
+		/// <param name="name">The name.</param>
+		public SimpleNameExpression(Identifier name) : base(name.TextRange)
+		{
+			this.Name = name;
+		}
+
+		#endregion
+
+		#region Properties
+
+		/// <summary>
+		/// Gets or sets the name.
+		/// </summary>
+		public Identifier Name
+		{
+			get { return this.GetChildNode(NameContextID) as Identifier; }
+			set { this.ChildNodes.Replace(value, NameContextID); }
+		}
+
+		/// <summary>
+		/// Gets the <see cref="SimpleNodeType"/> that identifies the specific node type.
+		/// </summary>
+		public override SimpleNodeType NodeType
+		{
+			get { return SimpleNodeType.SimpleNameExpression; }
+		}
+
+		#endregion
+
+	}
+
+}
