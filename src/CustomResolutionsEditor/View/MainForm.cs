@@ -2735,12 +2735,13 @@ namespace CustomResolutionsEditor.View
                 string errorMsg = string.Empty;
                 bool editName = false;
                 // editName is true after the first pass, so any repeat of the dialog opens in
-                // edit-name mode. The loop repeats while errorMsg is non-empty, and this method
-                // never sets it.
+                // edit-name mode. The loop repeats while errorMsg is non-empty: a refused
+                // registration sets it after its message, and each pass starts with it empty.
                 do
                 {
                     MasterPlugin pDlg = new MasterPlugin(false,editName, PluginCallBack, 0) { Owner = this };
                     editName = true;
+                    errorMsg = string.Empty;
                     if (pDlg.ShowDialog() == DialogResult.OK)
                     {
                         UpdateNameForm();
@@ -2771,6 +2772,7 @@ namespace CustomResolutionsEditor.View
                         else
                         {
                             MessageBox.Show(Resources.MsgFailCreateProject, Resources.TitleProduct);
+                            errorMsg = Resources.MsgFailCreateProject;
                         }
                         try
                         {
