@@ -11,10 +11,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple
 
 		#region Constructors/Destructors
 
-		/// <summary>
-		/// Initializes a new instance of the <see cref="SimpleLexicalParser"/> class.
-		/// </summary>
-		/// <param name="caseSensitive">Whether keywords must be written in lower case.</param>
 		public SimpleLexicalParser(bool caseSensitive)
 		{
 			this.caseSensitive = caseSensitive;
@@ -27,10 +23,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple
 		/// <summary>
 		/// Reads the token at an offset.
 		/// </summary>
-		/// <param name="text">The text.</param>
-		/// <param name="offset">The offset of the token.</param>
-		/// <param name="length">The length of the token; 0 when no token matches.</param>
-		/// <returns>The <see cref="SimpleTokenID"/> of the token.</returns>
 		public int GetNextTokenID(string text, int offset, out int length)
 		{
 			int end = offset;
@@ -112,8 +104,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple
 		/// <summary>
 		/// Gets the ID of a word: a keyword's ID or <see cref="SimpleTokenID.Identifier"/>.
 		/// </summary>
-		/// <param name="word">The word.</param>
-		/// <returns>The token ID of the word.</returns>
 		private int GetKeywordID(string word)
 		{
 			switch (this.caseSensitive ? word : word.ToLowerInvariant())

@@ -21,10 +21,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple
 
 		#region Constructors/Destructors
 
-		/// <summary>
-		/// Initializes a new instance of the <see cref="SimpleSemanticParser"/> class.
-		/// </summary>
-		/// <param name="lexicalParser">The <see cref="SimpleRecursiveDescentLexicalParser"/> whose tokens are parsed.</param>
 		public SimpleSemanticParser(SimpleRecursiveDescentLexicalParser lexicalParser) : base(lexicalParser)
 		{
 		}

@@ -42,8 +42,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple
 		/// <summary>
 		/// Gets the key of a token ID (the name of its constant, such as "Function"), or <see langword="null"/> for an unknown ID.
 		/// </summary>
-		/// <param name="tokenID">The token ID.</param>
-		/// <returns>The key of the token ID.</returns>
 		public static string GetTokenKey(int tokenID)
 		{
 			foreach (FieldInfo field in typeof(SimpleTokenID).GetFields(BindingFlags.Public | BindingFlags.Static))

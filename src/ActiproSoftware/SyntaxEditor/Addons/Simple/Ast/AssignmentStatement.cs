@@ -15,10 +15,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 
 		#region Constructors/Destructors
 
-		/// <summary>
-		/// Initializes a new instance of the <see cref="AssignmentStatement"/> class.
-		/// </summary>
-		/// <param name="textRange">The range of text spanned by the <see cref="AstNode"/>.</param>
 		public AssignmentStatement(TextRange textRange) : base(textRange)
 		{
 		}
@@ -36,9 +32,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 			set { this.ChildNodes.Replace(value, ExpressionContextID); }
 		}
 
-		/// <summary>
-		/// Gets the <see cref="SimpleNodeType"/> that identifies the specific node type.
-		/// </summary>
 		public override SimpleNodeType NodeType
 		{
 			get { return SimpleNodeType.AssignmentStatement; }

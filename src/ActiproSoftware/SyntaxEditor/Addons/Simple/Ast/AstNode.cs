@@ -10,17 +10,10 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 
 		#region Constructors/Destructors
 
-		/// <summary>
-		/// Initializes a new instance of the <see cref="AstNode"/> class.
-		/// </summary>
 		protected AstNode()
 		{
 		}
 
-		/// <summary>
-		/// Initializes a new instance of the <see cref="AstNode"/> class.
-		/// </summary>
-		/// <param name="textRange">The range of text spanned by the <see cref="AstNode"/>.</param>
 		protected AstNode(TextRange textRange) : base(textRange)
 		{
 		}
@@ -32,7 +25,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 		/// <summary>
 		/// Accepts the operation of an <see cref="AstVisitor"/> on this node and its descendants.
 		/// </summary>
-		/// <param name="visitor">The <see cref="AstVisitor"/> whose logic is being applied.</param>
 		public void Accept(AstVisitor visitor)
 		{
 			this.AcceptCore(visitor);
@@ -41,7 +33,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 		/// <summary>
 		/// Accepts the operation inside the <see cref="AstVisitor"/>.
 		/// </summary>
-		/// <param name="visitor">The <see cref="AstVisitor"/> whose logic is being applied.</param>
 		protected virtual void AcceptCore(AstVisitor visitor)
 		{
 			if (visitor.OnVisiting(this))
@@ -52,8 +43,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 		/// <summary>
 		/// Makes each node of a child list accept the <see cref="AstVisitor"/>.
 		/// </summary>
-		/// <param name="visitor">The <see cref="AstVisitor"/> whose logic is being applied.</param>
-		/// <param name="childNodes">The child nodes.</param>
 		protected void AcceptChildren(AstVisitor visitor, AstNodeList childNodes)
 		{
 			foreach (AstNode childNode in childNodes)

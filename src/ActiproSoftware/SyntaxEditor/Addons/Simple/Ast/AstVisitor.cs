@@ -12,8 +12,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 		/// <summary>
 		/// Called before a node and its children are visited.
 		/// </summary>
-		/// <param name="node">The node.</param>
-		/// <returns><see langword="true"/> to visit the node's children; otherwise, <see langword="false"/>.</returns>
 		public virtual bool OnVisiting(AstNode node)
 		{
 			return true;
@@ -22,7 +20,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 		/// <summary>
 		/// Called after a node and its children are visited.
 		/// </summary>
-		/// <param name="node">The node.</param>
 		public virtual void OnVisited(AstNode node)
 		{
 		}

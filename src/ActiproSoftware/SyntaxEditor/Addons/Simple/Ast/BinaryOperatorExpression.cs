@@ -17,11 +17,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 
 		#region Constructors/Destructors
 
-		/// <summary>
-		/// Initializes a new instance of the <see cref="BinaryOperatorExpression"/> class.
-		/// </summary>
-		/// <param name="operatorText">The operator, such as "+".</param>
-		/// <param name="textRange">The range of text spanned by the <see cref="AstNode"/>.</param>
 		public BinaryOperatorExpression(string operatorText, TextRange textRange) : base(textRange)
 		{
 			this.operatorText = operatorText;
@@ -40,9 +35,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 			set { this.ChildNodes.Replace(value, LeftExpressionContextID); }
 		}
 
-		/// <summary>
-		/// Gets the <see cref="SimpleNodeType"/> that identifies the specific node type.
-		/// </summary>
 		public override SimpleNodeType NodeType
 		{
 			get { return SimpleNodeType.BinaryOperatorExpression; }

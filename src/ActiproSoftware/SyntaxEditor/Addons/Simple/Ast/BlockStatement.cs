@@ -15,10 +15,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 
 		#region Constructors/Destructors
 
-		/// <summary>
-		/// Initializes a new instance of the <see cref="BlockStatement"/> class.
-		/// </summary>
-		/// <param name="textRange">The range of text spanned by the <see cref="AstNode"/>.</param>
 		public BlockStatement(TextRange textRange) : base(textRange)
 		{
 		}
@@ -27,9 +23,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 
 		#region Properties
 
-		/// <summary>
-		/// Gets the <see cref="SimpleNodeType"/> that identifies the specific node type.
-		/// </summary>
 		public override SimpleNodeType NodeType
 		{
 			get { return SimpleNodeType.BlockStatement; }

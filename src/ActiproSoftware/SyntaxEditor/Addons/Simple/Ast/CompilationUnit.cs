@@ -18,10 +18,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 
 		#region Constructors/Destructors
 
-		/// <summary>
-		/// Initializes a new instance of the <see cref="CompilationUnit"/> class.
-		/// </summary>
-		/// <param name="textRange">The range of text spanned by the <see cref="AstNode"/>.</param>
 		public CompilationUnit(TextRange textRange) : base(textRange)
 		{
 		}
@@ -38,9 +34,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 			get { return new AstNodeListWrapper(this, FunctionContextID); }
 		}
 
-		/// <summary>
-		/// Gets the <see cref="SimpleNodeType"/> that identifies the specific node type.
-		/// </summary>
 		public override SimpleNodeType NodeType
 		{
 			get { return SimpleNodeType.CompilationUnit; }

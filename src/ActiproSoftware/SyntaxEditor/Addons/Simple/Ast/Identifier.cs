@@ -11,11 +11,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 
 		#region Constructors/Destructors
 
-		/// <summary>
-		/// Initializes a new instance of the <see cref="Identifier"/> class.
-		/// </summary>
-		/// <param name="text">The text of the identifier.</param>
-		/// <param name="textRange">The range of text spanned by the <see cref="AstNode"/>.</param>
 		public Identifier(string text, TextRange textRange) : base(textRange)
 		{
 			this.text = text;
@@ -33,17 +28,11 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 			get { return this.text; }
 		}
 
-		/// <summary>
-		/// Gets the <see cref="SimpleNodeType"/> that identifies the specific node type.
-		/// </summary>
 		public override SimpleNodeType NodeType
 		{
 			get { return SimpleNodeType.Identifier; }
 		}
 
-		/// <summary>
-		/// Gets the display text of the node.
-		/// </summary>
 		public override string DisplayText
 		{
 			get { return this.text; }

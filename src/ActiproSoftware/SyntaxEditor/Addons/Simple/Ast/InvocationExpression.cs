@@ -16,10 +16,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 
 		#region Constructors/Destructors
 
-		/// <summary>
-		/// Initializes a new instance of the <see cref="InvocationExpression"/> class.
-		/// </summary>
-		/// <param name="textRange">The range of text spanned by the <see cref="AstNode"/>.</param>
 		public InvocationExpression(TextRange textRange) : base(textRange)
 		{
 		}
@@ -45,9 +41,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 			set { this.ChildNodes.Replace(value, NameContextID); }
 		}
 
-		/// <summary>
-		/// Gets the <see cref="SimpleNodeType"/> that identifies the specific node type.
-		/// </summary>
 		public override SimpleNodeType NodeType
 		{
 			get { return SimpleNodeType.InvocationExpression; }

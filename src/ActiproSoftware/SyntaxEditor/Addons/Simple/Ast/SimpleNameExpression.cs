@@ -14,10 +14,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 
 		#region Constructors/Destructors
 
-		/// <summary>
-		/// Initializes a new instance of the <see cref="SimpleNameExpression"/> class.
-		/// </summary>
-		/// <param name="name">The name.</param>
 		public SimpleNameExpression(Identifier name) : base(name.TextRange)
 		{
 			this.Name = name;
@@ -36,9 +32,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 			set { this.ChildNodes.Replace(value, NameContextID); }
 		}
 
-		/// <summary>
-		/// Gets the <see cref="SimpleNodeType"/> that identifies the specific node type.
-		/// </summary>
 		public override SimpleNodeType NodeType
 		{
 			get { return SimpleNodeType.SimpleNameExpression; }

@@ -14,10 +14,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 
 		#region Constructors/Destructors
 
-		/// <summary>
-		/// Initializes a new instance of the <see cref="VariableDeclarationStatement"/> class.
-		/// </summary>
-		/// <param name="textRange">The range of text spanned by the <see cref="AstNode"/>.</param>
 		public VariableDeclarationStatement(TextRange textRange) : base(textRange)
 		{
 		}
@@ -35,9 +31,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple.Ast
 			set { this.ChildNodes.Replace(value, NameContextID); }
 		}
 
-		/// <summary>
-		/// Gets the <see cref="SimpleNodeType"/> that identifies the specific node type.
-		/// </summary>
 		public override SimpleNodeType NodeType
 		{
 			get { return SimpleNodeType.VariableDeclarationStatement; }
