@@ -96,7 +96,7 @@ namespace ActiproSoftware.SyntaxEditor
             endOffset = startOffset + length;
             textLength = editor.Document.Text.Length;
             items.Sort((a, b) => string.Compare(a.Text, b.Text, StringComparison.OrdinalIgnoreCase));
-            if (popup == null)
+            if (popup == null || popup.IsDisposed)
                 CreatePopup();
             SelectedItem = null;
             listBox.Width = Math.Max(120, Math.Min(400, items.Take(500).Max(item => TextRenderer.MeasureText(item.Text ?? "", listBox.Font).Width) + 24));

@@ -54,7 +54,7 @@ namespace ActiproSoftware.SyntaxEditor
         public void Show(int offset)
         {
             textLength = editor.Document.Text.Length;
-            if (popup == null)
+            if (popup == null || popup.IsDisposed)
                 popup = new IntelliPromptPopup(editor);
             popup.ShowAt(editor.OffsetToScreenPoint(offset), popup.SetText(CurrentText()));
         }
@@ -69,7 +69,7 @@ namespace ActiproSoftware.SyntaxEditor
         /// <summary>Sizes the popup to its current text, at a screen location.</summary>
         public void MeasureAndResize(Point location)
         {
-            if (popup != null)
+            if (popup != null && !popup.IsDisposed)
                 popup.Bounds = new Rectangle(location, popup.SetText(CurrentText()) + new Size(2, 2));
         }
 
@@ -169,7 +169,7 @@ namespace ActiproSoftware.SyntaxEditor
         /// <summary>Shows the markup as a tooltip below the character at the offset, until the caret moves, the text changes or Esc.</summary>
         public void Show(int offset, string markup)
         {
-            if (popup == null)
+            if (popup == null || popup.IsDisposed)
                 popup = new IntelliPromptPopup(editor);
             popup.ShowAt(editor.OffsetToScreenPoint(offset), popup.SetText(IntelliPrompt.MarkupToPlainText(markup)));
         }
