@@ -1,0 +1,424 @@
+// Stand-in for Actipro SyntaxEditor 4: the document (text with "\n" line ends, undo/redo, lines, tokens, indicators, outlining, parse data).
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using ActiproSoftware.ComponentModel;
+
+namespace ActiproSoftware.SyntaxEditor
+{
+    public class Document
+    {
+        private string text = string.Empty;
+        private List<int> lineStarts;
+        private bool modified;
+        private SyntaxLanguage language;
+
+        public Document()
+        {
+            UndoRedo = new UndoRedo(this);
+            Lines = new DocumentLineCollection(this);
+            Outlining = new DocumentOutlining(this);
+            SpanIndicatorLayers = new SpanIndicatorLayerCollection(this);
+            LineIndicators = new LineIndicatorCollection(this, -1);
+            Language = null;
+        }
+
+        /// <summary>The editors that show this document.</summary>
+        internal List<SyntaxEditor> Editors { get; } = new List<SyntaxEditor>();
+
+        internal List<BookmarkLineIndicator> LineIndicatorList { get; } = new List<BookmarkLineIndicator>();
+
+        public string Filename { get; set; }
+
+        /// <summary>Kept for the caller; the plain margin does not mark changed lines.</summary>
+        public bool LineModificationMarkingEnabled { get; set; }
+
+        public DocumentOutlining Outlining { get; }
+
+        /// <summary>The language that lexes and parses the text (plain text when set to null).</summary>
+        public SyntaxLanguage Language
+        {
+            get { return language; }
+            set
+            {
+                if (language != null)
+                    language.Updated -= OnLanguageUpdated;
+                language = value ?? new PlainTextLanguage();
+                language.Updated += OnLanguageUpdated;
+                SemanticParseData = null;
+                Tokens = language.Lex(this);
+                foreach (SyntaxEditor editor in Editors.ToArray())
+                    editor.OnLanguageChanged();
+                language.PerformSemanticParse(this, new TextRange(0, text.Length), SemanticParseFlags.None);
+            }
+        }
+
+        /// <summary>Data the language works with (a project resolver, a schema resolver, ...).</summary>
+        public object LanguageData { get; set; }
+
+        public ISemanticParseData SemanticParseData { get; internal set; }
+
+        public TokenCollection Tokens { get; internal set; }
+
+        public bool Modified
+        {
+            get { return modified; }
+            set
+            {
+                if (modified == value)
+                    return;
+                modified = value;
+                foreach (SyntaxEditor editor in Editors.ToArray())
+                    editor.RaiseDocumentModifiedChanged();
+            }
+        }
+
+        /// <summary>Setting the text is one undoable edit.</summary>
+        public string Text
+        {
+            get { return text; }
+            set { ReplaceText(0, text.Length, value); }
+        }
+
+        public int TabSize => 4;
+
+        public Guid Guid { get; } = Guid.NewGuid();
+
+        public UndoRedo UndoRedo { get; }
+
+        public DocumentLineCollection Lines { get; }
+
+        public SpanIndicatorLayerCollection SpanIndicatorLayers { get; }
+
+        public LineIndicatorCollection LineIndicators { get; }
+
+        /// <summary>Replaces the text with the file's, as the start of a new undo history.</summary>
+        public void LoadFile(string path)
+        {
+            string fileText = File.ReadAllText(path);
+            UndoRedo.Suspended = true;
+            try
+            {
+                ReplaceText(0, text.Length, fileText);
+            }
+            finally
+            {
+                UndoRedo.Suspended = false;
+            }
+            UndoRedo.Clear();
+            Filename = path;
+            Modified = false;
+        }
+
+        public void SaveFile(string path, LineTerminator lineTerminator) => File.WriteAllText(path, text.Replace("\n", Terminator(lineTerminator)));
+
+        public void SaveFileAsHtml(string path, HtmlExportType exportType, LineTerminator lineTerminator)
+        {
+            var html = new StringBuilder("<html><head><meta charset=\"utf-8\"><title>" + WebUtility.HtmlEncode(Path.GetFileName(Filename)) + "</title></head><body><pre>");
+            ForEachRun((start, end, style) =>
+            {
+                string css = style == null ? string.Empty : (style.ForeColor.IsEmpty ? string.Empty : "color:" + ColorTranslator.ToHtml(style.ForeColor) + ";")
+                    + (style.BackColor.IsEmpty ? string.Empty : "background-color:" + ColorTranslator.ToHtml(style.BackColor) + ";")
+                    + (style.Bold == DefaultableBoolean.True ? "font-weight:bold;" : string.Empty) + (style.Italic == DefaultableBoolean.True ? "font-style:italic;" : string.Empty);
+                string part = WebUtility.HtmlEncode(text.Substring(start, end - start));
+                html.Append(css.Length == 0 ? part : "<span style=\"" + css + "\">" + part + "</span>");
+            });
+            html.Append("</pre></body></html>");
+            File.WriteAllText(path, html.ToString().Replace("\n", Terminator(lineTerminator)));
+        }
+
+        public void SaveFileAsRtf(string path, Font font, LineTerminator lineTerminator) => File.WriteAllText(path, ToRtf(font, Terminator(lineTerminator)));
+
+        public TextStream GetTextStream(int offset) => new TextStream(this, offset);
+
+        public TokenStream GetTokenStream(int tokenIndex) => new TokenStream(this, tokenIndex);
+
+        public string GetSubstring(int offset, int length) => text.Substring(offset, length);
+
+        public string GetTokenText(IToken token) => GetSubstring(token.StartOffset, Math.Min(token.Length, text.Length - token.StartOffset));
+
+        public DocumentPosition OffsetToPosition(int offset)
+        {
+            int line = Lines.IndexOf(offset);
+            return new DocumentPosition(line, offset - Lines[line].StartOffset);
+        }
+
+        public TextStatistics GetTextStatistics() => new TextStatistics(text);
+
+        /// <summary>One undoable edit: updates the editors, raises the change events, relexes and reparses.</summary>
+        internal void ReplaceText(int offset, int length, string newText) => ReplaceText(offset, length, newText, null);
+
+        /// <param name="origin">The editor whose text box already shows the change, or null.</param>
+        internal void ReplaceText(int offset, int length, string newText, SyntaxEditor origin)
+        {
+            offset = Math.Max(0, Math.Min(offset, text.Length));
+            length = Math.Max(0, Math.Min(length, text.Length - offset));
+            newText = Normalize(newText);
+            string deleted = text.Substring(offset, length);
+            if (deleted == newText)
+                return;
+            int line = Lines.IndexOf(offset), lineDelta = newText.Count(c => c == '\n') - deleted.Count(c => c == '\n');
+            text = text.Substring(0, offset) + newText + text.Substring(offset + length);
+            lineStarts = null;
+            foreach (SpanIndicator indicator in SpanIndicatorLayers.SelectMany(l => l))
+                indicator.TextRange = new TextRange(Shift(indicator.TextRange.StartOffset, offset, length, newText.Length), Shift(indicator.TextRange.EndOffset, offset, length, newText.Length));
+            foreach (BookmarkLineIndicator indicator in LineIndicatorList.Where(i => i.LineIndex > line))
+                indicator.LineIndex = Math.Max(line, indicator.LineIndex + lineDelta);
+            UndoRedo.Record(offset, deleted, newText);
+            Tokens = language.Lex(this);
+            var e = new DocumentModificationEventArgs(offset, deleted, newText);
+            foreach (SyntaxEditor editor in Editors.ToArray())
+                editor.OnDocumentChanged(e, editor == origin);
+            Modified = true;
+            language.PerformSemanticParse(this, new TextRange(0, text.Length), SemanticParseFlags.None);
+        }
+
+        /// <summary>The text with "\n" line ends.</summary>
+        internal static string Normalize(string text) => (text ?? string.Empty).Replace("\r\n", "\n").Replace('\r', '\n');
+
+        private static int Shift(int position, int offset, int deleted, int inserted) =>
+            position <= offset ? position : position >= offset + deleted ? position - deleted + inserted : offset;
+
+        /// <summary>Raises UserInterfaceUpdate on each editor showing the document.</summary>
+        internal void OnSemanticParseDataChanged()
+        {
+            foreach (SyntaxEditor editor in Editors.ToArray())
+                editor.RaiseUserInterfaceUpdate();
+        }
+
+        internal void OnIndicatorChanged(object indicator, bool added)
+        {
+            foreach (SyntaxEditor editor in Editors.ToArray())
+                editor.OnIndicatorChanged(indicator, added);
+        }
+
+        internal void OnUndoRedoStateChanged(bool enabledStatesChanged)
+        {
+            var e = new UndoRedoStateChangedEventArgs(enabledStatesChanged);
+            foreach (SyntaxEditor editor in Editors.ToArray())
+                editor.RaiseUndoRedoStateChanged(e);
+        }
+
+        private void OnLanguageUpdated(object sender, EventArgs e)
+        {
+            foreach (SyntaxEditor editor in Editors.ToArray())
+                editor.Render();
+        }
+
+        internal List<int> LineStarts
+        {
+            get
+            {
+                if (lineStarts == null)
+                {
+                    lineStarts = new List<int> { 0 };
+                    for (int i = text.IndexOf('\n'); i >= 0; i = text.IndexOf('\n', i + 1))
+                        lineStarts.Add(i + 1);
+                }
+                return lineStarts;
+            }
+        }
+
+        /// <summary>Calls <paramref name="run"/> for each stretch of text with its highlighting style (null: the editor's colours).</summary>
+        private void ForEachRun(Action<int, int, HighlightingStyle> run)
+        {
+            int position = 0;
+            foreach (IToken token in Tokens)
+            {
+                int end = Math.Min(token.EndOffset, text.Length);
+                if (end <= position)
+                    continue;
+                if (token.StartOffset > position)
+                    run(position, token.StartOffset, null);
+                run(Math.Max(position, token.StartOffset), end, (token.Language ?? language).GetHighlightingStyle(token));
+                position = end;
+            }
+            if (position < text.Length)
+                run(position, text.Length, null);
+        }
+
+        /// <summary>The text as RTF in the font, coloured by the language's highlighting styles.</summary>
+        internal string ToRtf(Font font, string lineBreak)
+        {
+            var colors = new List<Color>();
+            Func<Color, int> colorIndex = color =>
+            {
+                if (color.IsEmpty)
+                    return 0;
+                int index = colors.IndexOf(color);
+                if (index < 0)
+                    colors.Add(color);
+                return (index < 0 ? colors.Count - 1 : index) + 1;
+            };
+            var body = new StringBuilder();
+            ForEachRun((start, end, style) =>
+            {
+                body.Append(@"\plain\f0\fs").Append((int)Math.Round(font.SizeInPoints * 2));
+                if (style != null)
+                {
+                    body.Append(@"\cf").Append(colorIndex(style.ForeColor)).Append(@"\highlight").Append(colorIndex(style.BackColor));
+                    if (style.Bold == DefaultableBoolean.True)
+                        body.Append(@"\b");
+                    if (style.Italic == DefaultableBoolean.True)
+                        body.Append(@"\i");
+                    if (style.UnderlineStyle != HighlightingStyleLineStyle.None)
+                        body.Append(@"\ul");
+                }
+                body.Append(' ');
+                for (int i = start; i < end; i++)
+                {
+                    char c = text[i];
+                    if (c == '\\' || c == '{' || c == '}')
+                        body.Append('\\').Append(c);
+                    else if (c == '\n')
+                        body.Append(@"\par").Append(lineBreak);
+                    else if (c == '\t')
+                        body.Append(@"\tab ");
+                    else if (c > 127)
+                        body.Append(@"\u").Append((short)c).Append('?');
+                    else
+                        body.Append(c);
+                }
+            });
+            var rtf = new StringBuilder(@"{\rtf1\ansi\deff0{\fonttbl{\f0\fmodern " + font.Name + @";}}{\colortbl ;");
+            foreach (Color color in colors)
+                rtf.Append(@"\red").Append(color.R).Append(@"\green").Append(color.G).Append(@"\blue").Append(color.B).Append(';');
+            return rtf.Append('}').Append(body).Append('}').ToString();
+        }
+
+        private static string Terminator(LineTerminator lineTerminator) => lineTerminator == LineTerminator.CarriageReturnLineFeed ? "\r\n" : "\n";
+
+        /// <summary>The language of a document that has none: the whole text is one token.</summary>
+        private sealed class PlainTextLanguage : SyntaxLanguage
+        {
+            public PlainTextLanguage() : base("PlainText") { }
+        }
+    }
+
+    public class DocumentLine
+    {
+        private readonly Document document;
+        private readonly int index;
+
+        internal DocumentLine(Document document, int index, int startOffset, int endOffset)
+        {
+            this.document = document;
+            this.index = index;
+            StartOffset = startOffset;
+            EndOffset = endOffset;
+        }
+
+        public int StartOffset { get; }
+
+        /// <summary>The offset of the line end (before its "\n").</summary>
+        public int EndOffset { get; }
+
+        public SpanIndicatorCollection SpanIndicators => new SpanIndicatorCollection(document, StartOffset, EndOffset);
+
+        public LineIndicatorCollection LineIndicators => new LineIndicatorCollection(document, index);
+    }
+
+    public class DocumentLineCollection
+    {
+        private readonly Document document;
+
+        internal DocumentLineCollection(Document document)
+        {
+            this.document = document;
+        }
+
+        public int Count => document.LineStarts.Count;
+
+        public DocumentLine this[int index]
+        {
+            get
+            {
+                List<int> starts = document.LineStarts;
+                int end = index + 1 < starts.Count ? starts[index + 1] - 1 : document.Text.Length;
+                return new DocumentLine(document, index, starts[index], end);
+            }
+        }
+
+        /// <summary>The index of the line that holds the offset.</summary>
+        public int IndexOf(int offset)
+        {
+            int index = document.LineStarts.BinarySearch(offset);
+            return index >= 0 ? index : ~index - 1;
+        }
+    }
+
+    public class UndoRedo
+    {
+        private readonly Document document;
+        private readonly Stack<Edit> undo = new Stack<Edit>();
+        private readonly Stack<Edit> redo = new Stack<Edit>();
+        private bool applying;
+
+        internal UndoRedo(Document document)
+        {
+            this.document = document;
+        }
+
+        public bool CanUndo => undo.Count > 0;
+
+        public bool CanRedo => redo.Count > 0;
+
+        /// <summary>True while edits are made that start a new history (LoadFile).</summary>
+        internal bool Suspended { get; set; }
+
+        public void Undo() => Step(undo, redo, true);
+
+        public void Redo() => Step(redo, undo, false);
+
+        private void Step(Stack<Edit> from, Stack<Edit> to, bool backward)
+        {
+            if (from.Count == 0)
+                return;
+            bool couldUndo = CanUndo, couldRedo = CanRedo;
+            Edit edit = from.Pop();
+            applying = true;
+            try
+            {
+                if (backward)
+                    document.ReplaceText(edit.Offset, edit.Inserted.Length, edit.Deleted);
+                else
+                    document.ReplaceText(edit.Offset, edit.Deleted.Length, edit.Inserted);
+            }
+            finally
+            {
+                applying = false;
+            }
+            to.Push(edit);
+            document.OnUndoRedoStateChanged(couldUndo != CanUndo || couldRedo != CanRedo);
+        }
+
+        internal void Record(int offset, string deleted, string inserted)
+        {
+            if (applying || Suspended)
+                return;
+            bool couldUndo = CanUndo, couldRedo = CanRedo;
+            undo.Push(new Edit { Offset = offset, Deleted = deleted, Inserted = inserted });
+            redo.Clear();
+            document.OnUndoRedoStateChanged(couldUndo != CanUndo || couldRedo != CanRedo);
+        }
+
+        internal void Clear()
+        {
+            bool couldUndo = CanUndo, couldRedo = CanRedo;
+            undo.Clear();
+            redo.Clear();
+            document.OnUndoRedoStateChanged(couldUndo != CanUndo || couldRedo != CanRedo);
+        }
+
+        private struct Edit
+        {
+            public int Offset;
+            public string Deleted;
+            public string Inserted;
+        }
+    }
+}
