@@ -43,14 +43,14 @@ namespace ActiproSoftware.SyntaxEditor
         private readonly List<IntelliPromptMemberListItem> items = new List<IntelliPromptMemberListItem>();
         private IntelliPromptPopup popup;
         private ListBox listBox;
-        private int startOffset, endOffset, textLength;
+        private int startOffset, endOffset;
         private bool filtering;
 
         internal IntelliPromptMemberList(SyntaxEditor editor)
         {
             this.editor = editor;
-            editor.DocumentTextChanged += (sender, e) => OnEditorChanged();
-            editor.SelectionChanged += (sender, e) => OnEditorChanged();
+            editor.DocumentTextChanged += (sender, e) => OnEditorChanged(e.Offset, e.InsertedText.Length - e.DeletedText.Length);
+            editor.SelectionChanged += (sender, e) => OnEditorChanged(0, 0);
         }
 
         /// <summary>Kept for the callers; the plain list shows no images.</summary>
@@ -94,7 +94,6 @@ namespace ActiproSoftware.SyntaxEditor
                 return;
             this.startOffset = startOffset;
             endOffset = startOffset + length;
-            textLength = editor.Document.Text.Length;
             items.Sort((a, b) => string.Compare(a.Text, b.Text, StringComparison.OrdinalIgnoreCase));
             if (popup == null || popup.IsDisposed)
                 CreatePopup();
@@ -256,14 +255,13 @@ namespace ActiproSoftware.SyntaxEditor
         }
 
         /// <summary>Follows typing and caret moves: the range grows with typed text; leaving it closes the list.</summary>
-        private void OnEditorChanged()
+        private void OnEditorChanged(int changeOffset, int delta)
         {
             if (!Visible)
                 return;
             string text = editor.Document.Text;
-            int delta = text.Length - textLength, caret = editor.Caret.Offset;
-            textLength = text.Length;
-            if (delta != 0 && caret - Math.Max(delta, 0) <= endOffset)
+            int caret = editor.Caret.Offset;
+            if (changeOffset <= endOffset)
                 endOffset = Math.Max(startOffset, endOffset + delta);
             bool inside = caret >= startOffset && caret <= endOffset && caret <= text.Length;
             for (int i = startOffset; inside && i < caret; i++)

@@ -10,13 +10,13 @@ namespace ActiproSoftware.SyntaxEditor
     {
         private readonly SyntaxEditor editor;
         private IntelliPromptPopup popup;
-        private int validStart = -1, validEnd = -1, textLength;
+        private int validStart = -1, validEnd = -1;
 
         internal IntelliPromptParameterInfo(SyntaxEditor editor)
         {
             this.editor = editor;
-            editor.DocumentTextChanged += (sender, e) => OnEditorChanged();
-            editor.SelectionChanged += (sender, e) => OnEditorChanged();
+            editor.DocumentTextChanged += (sender, e) => OnEditorChanged(e.Offset, e.InsertedText.Length - e.DeletedText.Length);
+            editor.SelectionChanged += (sender, e) => OnEditorChanged(0, 0);
         }
 
         /// <summary>The markup of each overload; Info[SelectedIndex] is shown.</summary>
@@ -53,7 +53,6 @@ namespace ActiproSoftware.SyntaxEditor
         /// <summary>Shows Info[SelectedIndex] below the character at the offset.</summary>
         public void Show(int offset)
         {
-            textLength = editor.Document.Text.Length;
             if (popup == null || popup.IsDisposed)
                 popup = new IntelliPromptPopup(editor);
             popup.ShowAt(editor.OffsetToScreenPoint(offset), popup.SetText(CurrentText()));
@@ -98,14 +97,13 @@ namespace ActiproSoftware.SyntaxEditor
         }
 
         /// <summary>Hides when the caret leaves the range or the close delimiter is typed; tells the language when the parameter index changes.</summary>
-        private void OnEditorChanged()
+        private void OnEditorChanged(int changeOffset, int delta)
         {
             if (!Visible || validStart < 0)
                 return;
             string text = editor.Document.Text;
-            int delta = text.Length - textLength, caret = editor.Caret.Offset, depth;
-            textLength = text.Length;
-            if (delta != 0 && caret - Math.Max(delta, 0) < validEnd)
+            int caret = editor.Caret.Offset, depth;
+            if (changeOffset < validEnd)
                 validEnd += delta;
             bool closed = false;
             if (delta > 0 && caret > validStart && caret <= text.Length && text[caret - 1] == CloseDelimiterCharacter)

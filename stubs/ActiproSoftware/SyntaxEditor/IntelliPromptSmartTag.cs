@@ -29,13 +29,12 @@ namespace ActiproSoftware.SyntaxEditor
         private readonly List<Entry> entries = new List<Entry>();
         private readonly ToolTip toolTip = new ToolTip();
         private Entry active;
-        private int textLength;
         private bool justAdded;
 
         internal IntelliPromptSmartTag(SyntaxEditor editor)
         {
             this.editor = editor;
-            editor.DocumentTextChanged += (sender, e) => OnTextChanged();
+            editor.DocumentTextChanged += (sender, e) => OnTextChanged(e.Offset, e.InsertedText.Length - e.DeletedText.Length);
             editor.SelectionChanged += (sender, e) => entries.ForEach(Place);
             editor.Disposed += (sender, e) => toolTip.Dispose();
         }
@@ -74,7 +73,6 @@ namespace ActiproSoftware.SyntaxEditor
             editor.Controls.Add(entry.Button);
             entry.Button.BringToFront();
             Place(entry);
-            textLength = editor.Document.Text.Length;
             justAdded = true;
             if (editor.IsHandleCreated)
                 editor.BeginInvoke((MethodInvoker)(() => justAdded = false));
@@ -103,12 +101,10 @@ namespace ActiproSoftware.SyntaxEditor
         }
 
         /// <summary>Clears the tags when asked to; else moves each range with the text inserted or removed before its end.</summary>
-        private void OnTextChanged()
+        private void OnTextChanged(int change, int delta)
         {
             if (entries.Count == 0)
                 return;
-            int length = editor.Document.Text.Length, delta = length - textLength, change = editor.Caret.Offset - Math.Max(delta, 0);
-            textLength = length;
             if (ClearOnDocumentModification && !justAdded)
             {
                 Hide();
