@@ -131,7 +131,11 @@ namespace ActiproSoftware.SyntaxEditor
             File.WriteAllText(path, html.ToString().Replace("\n", Terminator(lineTerminator)));
         }
 
-        public void SaveFileAsRtf(string path, Font font, LineTerminator lineTerminator) => File.WriteAllText(path, ToRtf(font, Terminator(lineTerminator)));
+        public void SaveFileAsRtf(string path, Font font, LineTerminator lineTerminator)
+        {
+            var formats = new List<Tuple<Color, Color, FontStyle>>();
+            File.WriteAllText(path, ToRtf(text, CharFormats(formats), formats, font, Terminator(lineTerminator)));
+        }
 
         public TextStream GetTextStream(int offset) => new TextStream(this, offset);
 
@@ -206,7 +210,7 @@ namespace ActiproSoftware.SyntaxEditor
         private void OnLanguageUpdated(object sender, EventArgs e)
         {
             foreach (SyntaxEditor editor in Editors.ToArray())
-                editor.Render();
+                editor.Render(true);
         }
 
         internal List<int> LineStarts
@@ -241,8 +245,32 @@ namespace ActiproSoftware.SyntaxEditor
                 run(position, text.Length, null);
         }
 
-        /// <summary>The text as RTF in the font, coloured by the language's highlighting styles.</summary>
-        internal string ToRtf(Font font, string lineBreak)
+        /// <summary>The format of each character by the highlighting styles, as an index into <paramref name="formats"/> (fore colour, back colour, font style).</summary>
+        internal int[] CharFormats(List<Tuple<Color, Color, FontStyle>> formats)
+        {
+            var result = new int[text.Length];
+            ForEachRun((start, end, style) =>
+            {
+                int format = FormatIndex(formats, style?.ForeColor ?? Color.Empty, style?.BackColor ?? Color.Empty, style == null ? FontStyle.Regular
+                    : (style.Bold == DefaultableBoolean.True ? FontStyle.Bold : 0) | (style.Italic == DefaultableBoolean.True ? FontStyle.Italic : 0)
+                    | (style.UnderlineStyle != HighlightingStyleLineStyle.None ? FontStyle.Underline : 0));
+                for (int i = start; i < end; i++)
+                    result[i] = format;
+            });
+            return result;
+        }
+
+        internal static int FormatIndex(List<Tuple<Color, Color, FontStyle>> formats, Color foreColor, Color backColor, FontStyle fontStyle)
+        {
+            var format = Tuple.Create(foreColor, backColor, fontStyle);
+            int index = formats.IndexOf(format);
+            if (index < 0)
+                formats.Add(format);
+            return index < 0 ? formats.Count - 1 : index;
+        }
+
+        /// <summary>The text as RTF in the font with the characters' formats (a run of spaces keeps the format before it when only its colour or weight differs).</summary>
+        internal static string ToRtf(string text, int[] charFormats, List<Tuple<Color, Color, FontStyle>> formats, Font font, string lineBreak)
         {
             var colors = new List<Color>();
             Func<Color, int> colorIndex = color =>
@@ -255,39 +283,35 @@ namespace ActiproSoftware.SyntaxEditor
                 return (index < 0 ? colors.Count - 1 : index) + 1;
             };
             var body = new StringBuilder();
-            ForEachRun((start, end, style) =>
+            string size = @"\plain\f0\fs" + (int)Math.Round(font.SizeInPoints * 2);
+            int current = -1;
+            for (int i = 0; i < text.Length; i++)
             {
-                body.Append(@"\plain\f0\fs").Append((int)Math.Round(font.SizeInPoints * 2));
-                if (style != null)
+                char c = text[i];
+                Tuple<Color, Color, FontStyle> format = formats[charFormats[i]];
+                bool plainSpace = (c == ' ' || c == '\n') && format.Item2.IsEmpty && (format.Item3 & FontStyle.Underline) == 0;
+                if (charFormats[i] != current && !(plainSpace && current >= 0 && formats[current].Item2.IsEmpty && (formats[current].Item3 & FontStyle.Underline) == 0))
                 {
-                    body.Append(@"\cf").Append(colorIndex(style.ForeColor)).Append(@"\highlight").Append(colorIndex(style.BackColor));
-                    if (style.Bold == DefaultableBoolean.True)
-                        body.Append(@"\b");
-                    if (style.Italic == DefaultableBoolean.True)
-                        body.Append(@"\i");
-                    if (style.UnderlineStyle != HighlightingStyleLineStyle.None)
-                        body.Append(@"\ul");
+                    current = charFormats[i];
+                    body.Append(size).Append(@"\cf").Append(colorIndex(format.Item1)).Append(@"\highlight").Append(colorIndex(format.Item2))
+                        .Append((format.Item3 & FontStyle.Bold) != 0 ? @"\b" : string.Empty).Append((format.Item3 & FontStyle.Italic) != 0 ? @"\i" : string.Empty)
+                        .Append((format.Item3 & FontStyle.Underline) != 0 ? @"\ul " : " ");
                 }
-                body.Append(' ');
-                for (int i = start; i < end; i++)
-                {
-                    char c = text[i];
-                    if (c == '\\' || c == '{' || c == '}')
-                        body.Append('\\').Append(c);
-                    else if (c == '\n')
-                        body.Append(@"\par").Append(lineBreak);
-                    else if (c == '\t')
-                        body.Append(@"\tab ");
-                    else if (c > 127)
-                        body.Append(@"\u").Append((short)c).Append('?');
-                    else
-                        body.Append(c);
-                }
-            });
+                if (c == '\\' || c == '{' || c == '}')
+                    body.Append('\\').Append(c);
+                else if (c == '\n')
+                    body.Append(@"\par").Append(lineBreak);
+                else if (c == '\t')
+                    body.Append(@"\tab ");
+                else if (c > 127)
+                    body.Append(@"\u").Append((short)c).Append('?');
+                else
+                    body.Append(c);
+            }
             var rtf = new StringBuilder(@"{\rtf1\ansi\deff0{\fonttbl{\f0\fmodern " + font.Name + @";}}{\colortbl ;");
             foreach (Color color in colors)
                 rtf.Append(@"\red").Append(color.R).Append(@"\green").Append(color.G).Append(@"\blue").Append(color.B).Append(';');
-            return rtf.Append('}').Append(body).Append('}').ToString();
+            return rtf.Append('}').Append(size).Append(' ').Append(body).Append('}').ToString();
         }
 
         private static string Terminator(LineTerminator lineTerminator) => lineTerminator == LineTerminator.CarriageReturnLineFeed ? "\r\n" : "\n";

@@ -20,14 +20,14 @@ namespace ActiproSoftware.SyntaxEditor
 
     public class BreakpointSpanIndicator : SpanIndicator
     {
-        internal override Color BackColor => Color.FromArgb(255, 200, 200);
+        internal override Color BackColor => Color.FromArgb(80, Color.Red);
 
         internal override void DrawGlyph(Graphics g, Rectangle bounds) => g.FillEllipse(Brushes.Firebrick, bounds);
     }
 
     public class CurrentStatementSpanIndicator : SpanIndicator
     {
-        internal override Color BackColor => Color.FromArgb(255, 255, 160);
+        internal override Color BackColor => Color.FromArgb(110, Color.Yellow);
 
         internal override void DrawGlyph(Graphics g, Rectangle bounds)
         {

@@ -18,7 +18,8 @@ namespace ActiproSoftware.SyntaxEditor
         private const int GlyphWidth = 16;
         private readonly EditorTextBox textBox;
         private readonly IndicatorMargin margin;
-        private readonly Timer renderTimer = new Timer { Interval = 200 };
+        private readonly List<Tuple<Color, Color, FontStyle>> formats = new List<Tuple<Color, Color, FontStyle>>();
+        private readonly Dictionary<FontStyle, Font> fonts = new Dictionary<FontStyle, Font>();
         private readonly ToolTip toolTip = new ToolTip();
         private Document document;
         private int updating;
@@ -26,6 +27,7 @@ namespace ActiproSoftware.SyntaxEditor
         private char typedChar;
         private bool lineNumberMarginVisible;
         private Point mousePoint;
+        private int[] shown;
 
         public SyntaxEditor()
         {
@@ -34,7 +36,6 @@ namespace ActiproSoftware.SyntaxEditor
             margin = new IndicatorMargin(this);
             Controls.Add(textBox);
             Controls.Add(margin);
-            renderTimer.Tick += (sender, e) => Render();
             Caret = new Caret(this);
             SelectedView = new EditorView(this);
             IntelliPrompt = new IntelliPrompt(this);
@@ -97,7 +98,7 @@ namespace ActiproSoftware.SyntaxEditor
                 document?.Editors.Remove(this);
                 document = value ?? new Document();
                 document.Editors.Add(this);
-                Render();
+                Render(true);
             }
         }
 
@@ -157,6 +158,12 @@ namespace ActiproSoftware.SyntaxEditor
 
         internal void SetSelection(int start, int end)
         {
+            SelectText(start, end);
+            RaiseSelectionChanged();
+        }
+
+        private void SelectText(int start, int end)
+        {
             int length = document.Text.Length;
             start = Math.Max(0, Math.Min(start, length));
             end = Math.Max(0, Math.Min(end, length));
@@ -171,7 +178,6 @@ namespace ActiproSoftware.SyntaxEditor
                 updating--;
             }
             margin.Invalidate();
-            RaiseSelectionChanged();
         }
 
         /// <summary>The offset at a point in client coordinates.</summary>
@@ -187,37 +193,42 @@ namespace ActiproSoftware.SyntaxEditor
 
         internal void OnDocumentChanged(DocumentModificationEventArgs e, bool fromThisView)
         {
-            if (fromThisView)
+            bool whole = e.Offset == 0 && e.InsertedText.Length == document.Text.Length;
+            if (!whole && shown != null)
             {
-                renderTimer.Stop();
-                renderTimer.Start();
-                margin.Invalidate();
+                var kept = new List<int>(shown);
+                kept.RemoveRange(e.Offset, e.DeletedText.Length);
+                kept.InsertRange(e.Offset, Enumerable.Repeat(-1, e.InsertedText.Length));
+                shown = kept.ToArray();
+                string text = document.Text;
+                int lineEnd = text.IndexOf('\n', e.Offset + e.InsertedText.Length);
+                for (int i = e.Offset == 0 ? 0 : text.LastIndexOf('\n', e.Offset - 1) + 1; i < (lineEnd < 0 ? text.Length : lineEnd); i++)
+                    shown[i] = -1;
+                if (!fromThisView)
+                {
+                    updating++;
+                    textBox.Select(e.Offset, e.DeletedText.Length);
+                    textBox.SelectedText = e.InsertedText;
+                    updating--;
+                }
             }
-            else
-            {
-                Render();
-                int caret = e.Offset == 0 && e.InsertedText.Length == document.Text.Length ? 0 : e.Offset + e.InsertedText.Length;
-                updating++;
-                textBox.Select(caret, 0);
-                textBox.ScrollToCaret();
-                updating--;
-            }
+            Render(whole);
+            if (!fromThisView)
+                SelectText(whole ? 0 : e.Offset + e.InsertedText.Length, whole ? 0 : e.Offset + e.InsertedText.Length);
             DocumentTextChanged?.Invoke(this, e);
             RaiseSelectionChanged();
         }
 
         internal void OnLanguageChanged()
         {
-            Render();
+            Render(false);
             DocumentSyntaxLanguageLoaded?.Invoke(this, new SyntaxLanguageEventArgs(document.Language));
         }
 
         internal void OnIndicatorChanged(object indicator, bool added)
         {
-            if (indicator is SpanIndicator)
-                Render();
-            else
-                margin.Invalidate();
+            textBox.Invalidate();
+            margin.Invalidate();
             (added ? DocumentIndicatorAdded : DocumentIndicatorRemoved)?.Invoke(this, new IndicatorEventArgs(indicator));
         }
 
@@ -253,31 +264,66 @@ namespace ActiproSoftware.SyntaxEditor
 
         #region Drawing
 
-        /// <summary>Shows the document in the text box: coloured by the highlighting styles, span indicators as background, selection and scroll position kept.</summary>
-        internal void Render()
+        /// <summary>Colours the text box by the highlighting styles; recolours only what changed unless <paramref name="full"/> or much changed,
+        /// then sets the whole text as RTF. Selection and scroll position are kept.</summary>
+        internal void Render(bool full)
         {
-            renderTimer.Stop();
-            int start = textBox.SelectionStart, length = textBox.SelectionLength;
+            string text = document.Text;
+            int[] wanted = document.CharFormats(formats);
+            bool incremental = !full && shown != null && shown.Length == wanted.Length;
+            int selectionStart = textBox.SelectionStart, selectionLength = textBox.SelectionLength;
             int top = textBox.GetCharIndexFromPosition(new Point(1, 1));
             updating++;
             try
             {
-                textBox.Rtf = document.ToRtf(Font, "\n");
-                foreach (SpanIndicator indicator in document.SpanIndicatorLayers.SelectMany(l => l))
+                // Mono's RichTextBox misplaces the text after a tab when its line is held in several pieces:
+                // a line with a tab gets one format, and its text is set again when it changed.
+                int plain = Document.FormatIndex(formats, Color.Empty, Color.Empty, FontStyle.Regular);
+                for (int start = 0, end; start < text.Length; start = end + 1)
                 {
-                    textBox.Select(indicator.TextRange.FirstOffset, indicator.TextRange.Length);
-                    textBox.SelectionBackColor = indicator.BackColor;
+                    end = text.IndexOf('\n', start);
+                    end = end < 0 ? text.Length : end;
+                    if (text.IndexOf('\t', start, end - start) < 0)
+                        continue;
+                    bool changed = false;
+                    for (int i = start; i < end; i++)
+                    {
+                        changed |= incremental && shown[i] != plain;
+                        wanted[i] = plain;
+                    }
+                    if (changed)
+                    {
+                        textBox.Select(start, end - start);
+                        textBox.SelectedText = text.Substring(start, end - start);
+                        for (int i = start; i < end; i++)
+                            shown[i] = -1;
+                    }
                 }
+                List<Tuple<int, int>> changes = incremental ? Changes(wanted) : null;
+                if (changes == null || changes.Count > 300)
+                {
+                    textBox.Rtf = Document.ToRtf(text, wanted, formats, Font, "\n");
+                    changes = new List<Tuple<int, int>>();
+                }
+                foreach (Tuple<int, int> change in changes)
+                {
+                    Tuple<Color, Color, FontStyle> format = formats[wanted[change.Item1]];
+                    textBox.Select(change.Item1, change.Item2 - change.Item1);
+                    textBox.SelectionFont = StyledFont(format.Item3);
+                    textBox.SelectionColor = format.Item1.IsEmpty ? textBox.ForeColor : format.Item1;
+                    textBox.SelectionBackColor = format.Item2.IsEmpty ? textBox.BackColor : format.Item2;
+                }
+                shown = wanted;
                 int textLength = textBox.TextLength;
-                if (top > 0)
+                if (textBox.GetCharIndexFromPosition(new Point(1, 1)) != top)
                 {
                     textBox.Select(textLength, 0);
                     textBox.ScrollToCaret();
                     textBox.Select(Math.Min(top, textLength), 0);
                     textBox.ScrollToCaret();
                 }
-                start = Math.Min(start, textLength);
-                textBox.Select(start, Math.Min(length, textLength - start));
+                selectionStart = Math.Min(selectionStart, textLength);
+                textBox.Select(selectionStart, Math.Min(selectionLength, textLength - selectionStart));
             }
             finally
             {
@@ -285,6 +331,49 @@ namespace ActiproSoftware.SyntaxEditor
             }
             UpdateMarginWidth();
             margin.Invalidate();
+            textBox.Invalidate();
+        }
+
+        /// <summary>The stretches [start, end) whose shown format differs from the wanted one, each of one wanted format.</summary>
+        private List<Tuple<int, int>> Changes(int[] wanted)
+        {
+            var changes = new List<Tuple<int, int>>();
+            for (int i = 0; i < wanted.Length;)
+            {
+                int end = i;
+                while (end < wanted.Length && shown[end] != wanted[end] && wanted[end] == wanted[i])
+                    end++;
+                if (end > i)
+                    changes.Add(Tuple.Create(i, end));
+                i = Math.Max(end, i + 1);
+            }
+            return changes;
+        }
+
+        private Font StyledFont(FontStyle style)
+        {
+            Font font;
+            if (!fonts.TryGetValue(style, out font))
+                fonts[style] = font = new Font(Font, style);
+            return font;
+        }
+
+        /// <summary>Tints the span indicators' text (Mono's RichTextBox draws no background colours).</summary>
+        private void PaintSpanIndicators(Graphics g)
+        {
+            foreach (SpanIndicator indicator in document.SpanIndicatorLayers.SelectMany(l => l))
+            {
+                using (var brush = new SolidBrush(indicator.BackColor))
+                {
+                    for (int offset = indicator.TextRange.FirstOffset; offset < indicator.TextRange.LastOffset;)
+                    {
+                        DocumentLine line = document.Lines[document.Lines.IndexOf(offset)];
+                        Point start = textBox.GetPositionFromCharIndex(offset), end = textBox.GetPositionFromCharIndex(Math.Min(line.EndOffset, indicator.TextRange.LastOffset));
+                        g.FillRectangle(brush, start.X, start.Y, Math.Max(end.X - start.X, 4), Font.Height);
+                        offset = line.EndOffset + 1;
+                    }
+                }
+            }
         }
 
         private void UpdateMarginWidth()
@@ -458,7 +547,8 @@ namespace ActiproSoftware.SyntaxEditor
         protected override void OnFontChanged(EventArgs e)
         {
             base.OnFontChanged(e);
-            Render();
+            fonts.Clear();
+            Render(true);
         }
 
         public override bool AllowDrop
@@ -484,7 +574,6 @@ namespace ActiproSoftware.SyntaxEditor
             if (disposing)
             {
                 document.Editors.Remove(this);
-                renderTimer.Dispose();
                 toolTip.Dispose();
             }
             base.Dispose(disposing);
@@ -519,11 +608,22 @@ namespace ActiproSoftware.SyntaxEditor
                 VScroll += (sender, e) => editor.margin.Invalidate();
                 DragEnter += (sender, e) => e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) || e.Data.GetDataPresent(DataFormats.Text) ? DragDropEffects.Copy : DragDropEffects.None;
                 DragDrop += (sender, e) => editor.OnTextBoxDragDrop(e);
+                HandleCreated += (sender, e) => BeginInvoke((MethodInvoker)(() => editor.Render(true)));
             }
 
             internal void ResetHover() => ResetMouseEventArgs();
 
             protected override bool ProcessCmdKey(ref Message msg, Keys keyData) => editor.HandleKey(keyData) || base.ProcessCmdKey(ref msg, keyData);
+
+            protected override void WndProc(ref Message m)
+            {
+                base.WndProc(ref m);
+                if (m.Msg == 0x000F && editor.document.SpanIndicatorLayers.Any(l => l.Any()))
+                {
+                    using (Graphics g = CreateGraphics())
+                        editor.PaintSpanIndicators(g);
+                }
+            }
         }
 
         /// <summary>The left margin: indicator glyphs and line numbers; a click raises ViewMouseDown on the indicator margin.</summary>
