@@ -15,8 +15,6 @@ namespace ActiproSoftware.SyntaxEditor
 
         public string Shortcut { get; private set; }
 
-        public string Description { get; private set; }
-
         /// <summary>The code as inserted: each declared literal replaced by its default, $end$ and $selected$ removed.</summary>
         public string CodeText { get; private set; }
 
@@ -57,7 +55,6 @@ namespace ActiproSoftware.SyntaxEditor
             {
                 Title = child(header, "Title")?.Value,
                 Shortcut = child(header, "Shortcut")?.Value,
-                Description = child(header, "Description")?.Value,
                 CodeText = code
             };
         }
@@ -71,7 +68,6 @@ namespace ActiproSoftware.SyntaxEditor
         public CodeSnippetFolder(string name, string path)
         {
             Name = name;
-            Path = path;
             if (Directory.Exists(path))
             {
                 foreach (string file in Directory.GetFiles(path, "*.snippet"))
@@ -80,8 +76,6 @@ namespace ActiproSoftware.SyntaxEditor
         }
 
         public string Name { get; }
-
-        public string Path { get; }
 
         public List<CodeSnippet> CodeSnippets { get; } = new List<CodeSnippet>();
 

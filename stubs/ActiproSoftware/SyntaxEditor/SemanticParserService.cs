@@ -36,14 +36,14 @@ namespace ActiproSoftware.SyntaxEditor
             Sequence = Interlocked.Increment(ref lastSequence);
         }
 
-        public Document Document { get; }
+        internal Document Document { get; }
 
-        public TextRange ParseTextRange { get; }
+        internal TextRange ParseTextRange { get; }
 
         public string Filename { get; }
 
         /// <summary>Requests with the same key replace each other while waiting.</summary>
-        public string ParseHashKey { get; }
+        internal string ParseHashKey { get; }
 
         /// <summary>A new reader over the document's text as it was when the request was made.</summary>
         public TextReader TextBufferReader => new StringReader(text);
