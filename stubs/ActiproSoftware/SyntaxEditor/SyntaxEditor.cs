@@ -269,6 +269,15 @@ namespace ActiproSoftware.SyntaxEditor
         internal void Render(bool full)
         {
             string text = document.Text;
+            if (!textBox.IsHandleCreated)
+            {
+                // Mono drops formats set before the handle exists; the text box is coloured once it is created.
+                updating++;
+                textBox.Text = text;
+                updating--;
+                shown = null;
+                return;
+            }
             int[] wanted = document.CharFormats(formats);
             bool incremental = !full && shown != null && shown.Length == wanted.Length;
             int selectionStart = textBox.SelectionStart, selectionLength = textBox.SelectionLength;
@@ -608,7 +617,11 @@ namespace ActiproSoftware.SyntaxEditor
                 VScroll += (sender, e) => editor.margin.Invalidate();
                 DragEnter += (sender, e) => e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) || e.Data.GetDataPresent(DataFormats.Text) ? DragDropEffects.Copy : DragDropEffects.None;
                 DragDrop += (sender, e) => editor.OnTextBoxDragDrop(e);
-                HandleCreated += (sender, e) => BeginInvoke((MethodInvoker)(() => editor.Render(true)));
+                HandleCreated += (sender, e) => BeginInvoke((MethodInvoker)(() =>
+                {
+                    if (!IsDisposed)
+                        editor.Render(true);
+                }));
             }
 
             internal void ResetHover() => ResetMouseEventArgs();
