@@ -420,6 +420,9 @@ namespace ActiproSoftware.SyntaxEditor
         {
             if (IntelliPrompt.ProcessKey(keyData))
                 return true;
+            Keys code = keyData & Keys.KeyCode;
+            if (code == Keys.ControlKey || code == Keys.ShiftKey || code == Keys.Menu)
+                return false;
             bool chord = quickInfoChord;
             quickInfoChord = false;
             SyntaxLanguage language = document.Language;
