@@ -74,26 +74,15 @@ namespace ActiproSoftware.SyntaxEditor
 
         internal bool ProcessKey(Keys keyData)
         {
-            if (!Visible)
+            if (!Visible || keyData != Keys.Escape)
                 return false;
-            if (keyData == Keys.Escape)
-                Hide();
-            else if ((keyData == Keys.Up || keyData == Keys.Down) && Info.Count > 1)
-            {
-                SelectedIndex = (SelectedIndex + (keyData == Keys.Up ? Info.Count - 1 : 1)) % Info.Count;
-                MeasureAndResize(popup.Location);
-            }
-            else
-                return false;
+            Hide();
             return true;
         }
 
         private string CurrentText()
         {
-            if (Info.Count == 0)
-                return string.Empty;
-            int index = Math.Max(0, Math.Min(SelectedIndex, Info.Count - 1));
-            return (Info.Count > 1 ? (index + 1) + " of " + Info.Count + "  " : string.Empty) + IntelliPrompt.MarkupToPlainText(Info[index]);
+            return Info.Count == 0 ? string.Empty : IntelliPrompt.MarkupToPlainText(Info[Math.Max(0, Math.Min(SelectedIndex, Info.Count - 1))]);
         }
 
         /// <summary>Hides when the caret leaves the range or the close delimiter is typed; tells the language when the parameter index changes.</summary>
