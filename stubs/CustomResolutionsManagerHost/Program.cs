@@ -51,9 +51,7 @@ namespace CustomResolutionsManagerHost
 
         private void ListPlugins()
         {
-            plugins.DataSource = null;
             plugins.DataSource = manager.CRManager.Plugins.ToArray();
-            plugins.DisplayMember = "Name";
         }
 
         /// <summary>A new editor in service mode; null while one is open.</summary>
@@ -73,6 +71,7 @@ namespace CustomResolutionsManagerHost
             form.FormClosed += (s, e) =>
             {
                 editor = null;
+                manager.CRManager.SaveAll();
                 ListPlugins();
             };
             form.Show();
@@ -114,6 +113,7 @@ namespace CustomResolutionsManagerHost
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
+            manager.CRManager.SaveAll();
             manager.Dispose();
             base.OnFormClosed(e);
         }

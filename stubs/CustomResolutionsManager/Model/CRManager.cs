@@ -13,6 +13,8 @@ namespace CustomResolutionsManager.Model
         public string Folder, Name, Vendor, Description, Guid, Dll;
 
         public string FolderPath => Path.Combine(CRManager.Root, Folder);
+
+        public override string ToString() => Name + " (" + Folder + ")";
     }
 
     public class CRManager
