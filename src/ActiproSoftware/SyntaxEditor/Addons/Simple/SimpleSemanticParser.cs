@@ -11,7 +11,9 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple
 	/// FunctionDeclaration := "function" Identifier "(" [Identifier {"," Identifier}] ")" Block
 	/// Block := "{" Statement* "}"
 	/// Statement := Block | ";" | "var" Identifier ";" | Identifier "=" Expression ";" | "return" Expression ";"
-	/// Expression := Term {("+" | "-" | "==" | "!=") ...} with "*" "/" binding tighter than "+" "-", and those tighter than "==" "!="
+	/// Expression := Sum {("==" | "!=") Sum}
+	/// Sum := Product {("+" | "-") Product}
+	/// Product := Primary {("*" | "/") Primary}
 	/// Primary := Number | Identifier ["(" [Expression {"," Expression}] ")"] | "(" Expression ")"
 	/// </remarks>
 	public class SimpleSemanticParser : RecursiveDescentSemanticParser
@@ -270,7 +272,7 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Simple
 		/// </summary>
 		private bool IsOperatorOfLevel(int level)
 		{
-			switch (this.IsAtEnd ? -1 : this.Token.ID)
+			switch (this.Token.ID)
 			{
 				case SimpleTokenID.Equality:
 				case SimpleTokenID.Inequality:
