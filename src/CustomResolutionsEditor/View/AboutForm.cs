@@ -11,7 +11,7 @@ namespace CustomResolutionsEditor.View
             Text = "About " + Resources.TitleProduct;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             ClientSize = new Size(320, 120);
             Controls.Add(new Label { Text = Resources.TitleProduct, Font = new Font(Font.FontFamily, 12f, FontStyle.Bold), Bounds = new Rectangle(12, 14, 296, 24) });
             Controls.Add(new Label { Text = "Version " + typeof(AboutForm).Assembly.GetName().Version, Bounds = new Rectangle(12, 46, 296, 20) });

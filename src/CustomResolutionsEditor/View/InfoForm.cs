@@ -13,10 +13,10 @@ namespace CustomResolutionsEditor.View
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(340, 70);
+            ClientSize = new Size(380, 80);
             Controls.Add(new Label
             {
-                Text = "The testing tool is running. This window closes when the tool exits.",
+                Text = "The testing tool is running.\nThis window closes when the tool exits.",
                 TextAlign = ContentAlignment.MiddleCenter,
                 Dock = DockStyle.Fill,
             });
