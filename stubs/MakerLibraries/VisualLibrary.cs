@@ -1,4 +1,4 @@
-// Stand-in for the maker's VisualLibrary: DPI helpers and the product's images (blank placeholders).
+// Stand-in for the maker's VisualLibrary: DPI helpers and the product's images (blank placeholder frames).
 using System.Collections.Generic;
 using System.Drawing;
 
@@ -23,7 +23,10 @@ namespace VisualLibrary
 
         private DpiAwareImage()
         {
-            BitmapSrc = new Bitmap(24, 24);
+            var bitmap = new Bitmap(24, 24);
+            using (var graphics = Graphics.FromImage(bitmap))
+                graphics.DrawRectangle(Pens.Gray, 3, 3, 17, 17);
+            BitmapSrc = bitmap;
         }
 
         public Image BitmapSrc { get; }
