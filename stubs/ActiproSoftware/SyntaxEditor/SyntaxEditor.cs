@@ -285,29 +285,6 @@ namespace ActiproSoftware.SyntaxEditor
             updating++;
             try
             {
-                // Mono's RichTextBox misplaces the text after a tab when its line is held in several pieces:
-                // a line with a tab gets one format, and its text is set again when it changed.
-                int plain = Document.FormatIndex(formats, Color.Empty, Color.Empty, FontStyle.Regular);
-                for (int start = 0, end; start < text.Length; start = end + 1)
-                {
-                    end = text.IndexOf('\n', start);
-                    end = end < 0 ? text.Length : end;
-                    if (text.IndexOf('\t', start, end - start) < 0)
-                        continue;
-                    bool changed = false;
-                    for (int i = start; i < end; i++)
-                    {
-                        changed |= incremental && shown[i] != plain;
-                        wanted[i] = plain;
-                    }
-                    if (changed)
-                    {
-                        textBox.Select(start, end - start);
-                        textBox.SelectedText = text.Substring(start, end - start);
-                        for (int i = start; i < end; i++)
-                            shown[i] = -1;
-                    }
-                }
                 List<Tuple<int, int>> changes = incremental ? Changes(wanted) : null;
                 if (changes == null || changes.Count > 300)
                 {
@@ -596,6 +573,12 @@ namespace ActiproSoftware.SyntaxEditor
         {
             private readonly SyntaxEditor editor;
 
+            // Mono measures a line whose font is in Line.kerning_fonts as a whole and then adds each tab again: text after a tab was
+            // drawn (in a later run) and hit-tested a tab width too far right. With this table (for every text box in the process)
+            // no font gets in, so lines are measured character by character.
+            static EditorTextBox() => typeof(RichTextBox).Assembly.GetType("System.Windows.Forms.Line")?.GetField("kerning_fonts",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, new NoKerningFonts());
+
             public EditorTextBox(SyntaxEditor editor)
             {
                 this.editor = editor;
@@ -639,6 +622,13 @@ namespace ActiproSoftware.SyntaxEditor
                     using (Graphics g = CreateGraphics())
                         editor.PaintSpanIndicators(g);
                 }
+            }
+        }
+
+        private sealed class NoKerningFonts : System.Collections.Hashtable
+        {
+            public override void Add(object key, object value)
+            {
             }
         }
 
