@@ -597,6 +597,8 @@ namespace ActiproSoftware.SyntaxEditor
                 };
                 KeyPress += (sender, e) => editor.OnTextBoxKeyPress(e);
                 KeyDown += (sender, e) => editor.OnKeyDown(e);
+                // Mono moves the focus on a click only while the form holds it; after a dialog it may not, and keys went nowhere.
+                MouseDown += (sender, e) => Focus();
                 MouseDown += (sender, e) => editor.ViewMouseDown?.Invoke(editor, editor.MouseArgs(e, SyntaxEditorHitTestTarget.TextArea, this));
                 MouseHover += (sender, e) => editor.OnTextBoxMouseHover();
                 MouseMove += (sender, e) => editor.OnTextBoxMouseMove(e);
