@@ -285,6 +285,30 @@ namespace ActiproSoftware.SyntaxEditor
             updating++;
             try
             {
+                // Mono draws each run of a line on to the next tab, past the run's end: the text up to a tab that follows other text
+                // on its line is kept in one plain run (its text is set again when it changed).
+                int plain = Document.FormatIndex(formats, Color.Empty, Color.Empty, FontStyle.Regular);
+                for (int start = 0, end; start < text.Length; start = end + 1)
+                {
+                    end = text.IndexOf('\n', start);
+                    end = end < 0 ? text.Length : end;
+                    int tab = text.LastIndexOf('\t', Math.Max(start, end - 1), end - start);
+                    if (tab < 0 || text.Substring(start, tab - start).Trim().Length == 0)
+                        continue;
+                    bool changed = false;
+                    for (int i = start; i <= tab; i++)
+                    {
+                        changed |= incremental && shown[i] != plain;
+                        wanted[i] = plain;
+                    }
+                    if (changed)
+                    {
+                        textBox.Select(start, tab + 1 - start);
+                        textBox.SelectedText = text.Substring(start, tab + 1 - start);
+                        for (int i = start; i <= tab; i++)
+                            shown[i] = -1;
+                    }
+                }
                 List<Tuple<int, int>> changes = incremental ? Changes(wanted) : null;
                 if (changes == null || changes.Count > 300)
                 {
