@@ -313,7 +313,9 @@ namespace ActiproSoftware.SyntaxEditor
                 if (changes == null || changes.Count > 300)
                 {
                     textBox.Rtf = Document.ToRtf(text, wanted, formats, Font, "\n");
-                    changes = new List<Tuple<int, int>>();
+                    // Mono's RTF reader gives a one-character run the format of the run after it: such characters are formatted again.
+                    shown = wanted.Select((f, i) => char.IsWhiteSpace(text[i]) || (i > 0 && wanted[i - 1] == f) || (i + 1 < wanted.Length && wanted[i + 1] == f) ? f : -1).ToArray();
+                    changes = Changes(wanted);
                 }
                 foreach (Tuple<int, int> change in changes)
                 {
