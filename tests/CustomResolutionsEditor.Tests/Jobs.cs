@@ -132,11 +132,12 @@ public class Jobs : EditorTest
         using (var m = Ui.Main())
         {
             Open(m, "namespace Exp\n{\n    public class C { }\n}\n");
-            for (int i = 0; i < 2; i++)
+            foreach (var folder in new[] { "Exp", "Exp1" })
             {
                 Ui.FileDialog(Path.Combine(target, Ui.Res("FolderSelection")));
-                Ui.Click(m, i == 0 ? "fileExportMenuItem" : "tsExportVS2010Express");
+                Ui.Click(m, folder == "Exp" ? "fileExportMenuItem" : "tsExportVS2010Express");
                 Assert.True(Ui.AllAnswered());
+                Assert.True(File.Exists(Path.Combine(target, folder, "Exp.sln")), string.Join(", ", Directory.GetFileSystemEntries(target)));
             }
         }
         foreach (var folder in new[] { "Exp", "Exp1" })
@@ -221,9 +222,14 @@ public class Jobs : EditorTest
         using (var m = Ui.Main())
         {
             var ed = Ui.Editor(m);
+            Func<string> states = () => string.Join(",", new[] { "editUndoMenuItem", "tsEditUndo", "editRedoMenuItem", "tsEditRedo" }.Select(n => Ui.Get<ToolStripItem>(m, n).Enabled ? "1" : "0"));
             ed.Text = "hello world";
-            Assert.True(Ui.Get<ToolStripItem>(m, "editUndoMenuItem").Enabled);
-            Assert.False(Ui.Get<ToolStripItem>(m, "tsEditRedo").Enabled);
+            Assert.Equal("1,1,0,0", states());
+            Ui.Click(m, "editUndoMenuItem");
+            Assert.Equal("", ed.Text);
+            Assert.Equal("0,0,1,1", states());
+            Ui.Click(m, "tsEditRedo");
+            Assert.Equal("1,1,0,0", states());
             ed.SelectedView.Selection.SelectRange(new TextRange(5, 11));
             Ui.Click(m, "editCutMenuItem");
             Assert.Equal("hello", ed.Text);
@@ -340,10 +346,15 @@ public class Jobs : EditorTest
     public void E12_HighlightingStyleEditor_AppliesSavesAndReloadsStyle()
     {
         string face = null;
+        Point dlgPos = Point.Empty, expectedPos = Point.Empty;
         using (var m = Ui.Main())
         {
             Ui.When("EditorOptionsForm", f =>
             {
+                f.Location = new Point(140, 90);                   // the colour dialogs follow the form
+                var back = Ui.Named<PowerLanguage.Editor.windows.ColorButton>(f, "backColorButton");
+                dlgPos = back.ColorDlgPos;
+                expectedPos = new Point(back.Left + f.Left, back.Top + f.Top);
                 var styles = Ui.Named<ListBox>(f, "styleListBox");
                 styles.SelectedIndex = styles.Items.Cast<HighlightingStyle>().ToList().FindIndex(s => s.Key == "KeywordStyle");
                 var fore = Ui.Named<Button>(f, "foreColorButton");
@@ -364,6 +375,7 @@ public class Jobs : EditorTest
             Assert.Equal(Color.Red.ToArgb(), keyword.ForeColor.ToArgb());
             Assert.Equal(ActiproSoftware.ComponentModel.DefaultableBoolean.True, keyword.Bold);
             Assert.Equal(12f, Ui.Editor(m).Font.Size);
+            Assert.Equal(expectedPos, dlgPos);
         }
         using (var next = Ui.Main())
         {
@@ -519,12 +531,12 @@ public class Jobs : EditorTest
             Ui.Click(m, "fileSaveMenuItem");
             Assert.Contains("// edited", File.ReadAllText(Path.Combine(dir, "Plugin.cs")));
             Assert.Contains("SaveProject", cb.Calls);
+            vm.CRManager.Find(UserPluginProject.ProjectPath).Name = "Renamed";   // renamed in the manager meanwhile
             Ui.Click(m, "mCompile");
             Assert.Empty(Ui.Get<ListView>(m, "errorsListView").Items);
             Assert.Contains("ReplaceProject", cb.Calls);
-            Assert.Contains("GetInfoProject", cb.Calls);
             Assert.NotEmpty(Directory.GetFiles(dir, "*.dll"));
-            Assert.Equal("Svc One - " + Ui.Res("TitleProduct"), m.Text);
+            Assert.Equal("Renamed - " + Ui.Res("TitleProduct"), m.Text);        // name and title refreshed from GetInfoProject
             using (var other = Ui.Main())
             {
                 other.PluginCallBack = cb;
