@@ -86,13 +86,9 @@ public class Jobs : EditorTest
     [Fact]
     public void E04_Save_WritesCrLf()
     {
-        var file = Path.Combine(Ui.Temp(), "B.cs");
-        File.WriteAllText(file, "class B { }");
         using (var m = Ui.Main())
         {
-            Ui.FileDialog(file);
-            Ui.Click(m, "fileOpenMenuItem");
-            Assert.True(Ui.AllAnswered());
+            var file = Ui.Open(m, "class B { }");
             var ed = Ui.Editor(m);
             ed.Text = "class B\n{\n}\n";
             Assert.True(ed.Document.Modified);
@@ -103,35 +99,12 @@ public class Jobs : EditorTest
     }
 
     [Fact]
-    public void E13_About_ShowsAboutWindow()
-    {
-        using (var m = Ui.Main())
-        {
-            Ui.When("AboutForm", f => Ui.Press(f, "OK"));
-            Ui.Click(m, "helpContentsMenuItem");
-            Assert.True(Ui.AllAnswered());
-            Assert.Contains(Ui.Res("TitleProduct"), Ui.Seen[0]);
-        }
-    }
-
-    /// <summary>Opens <paramref name="text"/> as <paramref name="name"/> in a fresh folder (File > Open, dialog answered).</summary>
-    internal static string Open(MainForm m, string text, string name = "Plugin.cs", string dir = null)
-    {
-        var file = Path.Combine(dir ?? Ui.Temp(), name);
-        File.WriteAllText(file, text);
-        Ui.FileDialog(file);
-        Ui.Click(m, "fileOpenMenuItem");
-        Assert.True(Ui.AllAnswered());
-        return file;
-    }
-
-    [Fact]
     public void E05_Export_WritesSolutionProjectAndNumberedFolder()
     {
         var target = Ui.Temp();
         using (var m = Ui.Main())
         {
-            Open(m, "namespace Exp\n{\n    public class C { }\n}\n");
+            Ui.Open(m, "namespace Exp\n{\n    public class C { }\n}\n");
             foreach (var folder in new[] { "Exp", "Exp1" })
             {
                 Ui.FileDialog(Path.Combine(target, Ui.Res("FolderSelection")));
@@ -285,7 +258,7 @@ public class Jobs : EditorTest
     {
         using (var m = Ui.Main())
         {
-            var file = Open(m, "namespace CompOk\n{\n    public class C { }\n}\n");
+            var file = Ui.Open(m, "namespace CompOk\n{\n    public class C { }\n}\n");
             Ui.Click(m, "mCompile");
             Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(file), "CompOk.dll")));
             var ed = Ui.Editor(m);
@@ -307,21 +280,22 @@ public class Jobs : EditorTest
     {
         using (var m = Ui.Main())
         {
-            var file = Open(m, "namespace Tested\n{\n    public class C { }\n}\n");
+            var file = Ui.Open(m, "namespace Tested\n{\n    public class C { }\n}\n");
             var dll = Path.Combine(Path.GetDirectoryName(file), "Tested.dll");
-            string cmd = null; bool disabled = false;
+            string cmd = null; bool disabled = false, running = false;
             Ui.When("InfoForm", f =>
             {
                 disabled = !m.Enabled;
                 int pid = 0;
                 Ui.Pump(() => (pid = ToolProcess(dll, out cmd)) != 0, 15000);
-                Ui.Pump(1500);                               // the tool is up and running
-                if (pid != 0 && ToolProcess(dll, out cmd) == pid) System.Diagnostics.Process.GetProcessById(pid).Kill();
+                Ui.Pump(1500);
+                running = pid != 0 && ToolProcess(dll, out cmd) == pid;     // still up: it loaded the dll and shows its window
+                if (running) System.Diagnostics.Process.GetProcessById(pid).Kill();
             });
             Ui.Click(m, "mCompileDebug");
             Assert.True(Ui.AllAnswered(20000));
             Assert.True(Ui.Pump(() => m.Enabled && !Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "InfoForm")));
-            Assert.True(disabled);
+            Assert.True(disabled && running);
             Assert.Contains("CustomResolutionsTestingTools.exe", cmd);
             Assert.Contains("/path:" + dll, cmd.Replace("\"", ""));
         }
@@ -384,6 +358,18 @@ public class Jobs : EditorTest
             Assert.Equal(ActiproSoftware.ComponentModel.DefaultableBoolean.True, keyword.Bold);
             Assert.Equal(12f, Ui.Editor(next).Font.Size);
             Assert.Equal(face, Ui.Editor(next).Font.Name);
+        }
+    }
+
+    [Fact]
+    public void E13_About_ShowsAboutWindow()
+    {
+        using (var m = Ui.Main())
+        {
+            Ui.When("AboutForm", f => Ui.Press(f, "OK"));
+            Ui.Click(m, "helpContentsMenuItem");
+            Assert.True(Ui.AllAnswered());
+            Assert.Contains(Ui.Res("TitleProduct"), Ui.Seen[0]);
         }
     }
 

@@ -108,7 +108,7 @@ public class Rules : EditorTest
     {
         using (var m = Ui.Main())
         {
-            var file = Jobs.Open(m, "namespace Again\n{\n    public class C { }\n}\n");
+            var file = Ui.Open(m, "namespace Again\n{\n    public class C { }\n}\n");
             Ui.Click(m, "mCompile");
             Ui.Click(m, "mCompile");
             Assert.Equal(new[] { "Again.dll" }, Directory.GetFiles(Path.GetDirectoryName(file), "*.dll").Select(Path.GetFileName));
@@ -193,7 +193,7 @@ public class Rules : EditorTest
         using (var vm = new CRManagerVM(null, false))
         using (var m = Ui.Main())
         {
-            var file = Jobs.Open(m, "class P { }");
+            var file = Ui.Open(m, "class P { }");
             var cb = new Recorder(vm) { PingThrows = true };
             m.PluginCallBack = cb;
             Assert.False(Ui.Get<ToolStripItem>(m, "fileOpenMenuItem").Enabled);
@@ -213,7 +213,7 @@ public class Rules : EditorTest
         foreach (var save in new[] { true, false })
         {
             var m = Ui.Main();
-            var file = Jobs.Open(m, "class Q { }");
+            var file = Ui.Open(m, "class Q { }");
             Ui.Editor(m).Text = "class Q { int changed; }";
             m.CloseForce(save);
             Assert.True(Ui.Pump(() => m.IsDisposed));

@@ -242,6 +242,17 @@ static class Ui
         finally { foreach (var k in vk.Where(k => k >= 0)) table[k] &= 0x7f; }
     }
 
+    /// <summary>Opens <paramref name="text"/> as Plugin.cs of a fresh folder through File > Open; the file's path.</summary>
+    public static string Open(MainForm m, string text)
+    {
+        var file = Path.Combine(Temp(), "Plugin.cs");
+        File.WriteAllText(file, text);
+        FileDialog(file);
+        Click(m, "fileOpenMenuItem");
+        Assert.True(AllAnswered());
+        return file;
+    }
+
     public static string Temp()
     {
         var d = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "work", Guid.NewGuid().ToString("N").Substring(0, 8));
