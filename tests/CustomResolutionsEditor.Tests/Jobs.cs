@@ -345,20 +345,19 @@ public class Jobs : EditorTest
             Ui.When(f => f.GetType().Name == "DialogForm" && !Ui.IsFileDialog(f), f => Ui.Press(f, "OK"));
             Ui.Click(m, "toolsHighlightingStyleEditorMenuItem");
             Assert.True(Ui.AllAnswered());
-            var keyword = Ui.Editor(m).Document.Language.HighlightingStyles["KeywordStyle"];
-            Assert.Equal(Color.Red.ToArgb(), keyword.ForeColor.ToArgb());
-            Assert.Equal(ActiproSoftware.ComponentModel.DefaultableBoolean.True, keyword.Bold);
-            Assert.Equal(12f, Ui.Editor(m).Font.Size);
             Assert.Equal(expectedPos, dlgPos);
+            Assert.Equal("-65536 True 12 " + face, Style(m));
         }
         using (var next = Ui.Main())
-        {
-            var keyword = Ui.Editor(next).Document.Language.HighlightingStyles["KeywordStyle"];
-            Assert.Equal(Color.Red.ToArgb(), keyword.ForeColor.ToArgb());
-            Assert.Equal(ActiproSoftware.ComponentModel.DefaultableBoolean.True, keyword.Bold);
-            Assert.Equal(12f, Ui.Editor(next).Font.Size);
-            Assert.Equal(face, Ui.Editor(next).Font.Name);
-        }
+            Assert.Equal("-65536 True 12 " + face, Style(next));    // the next start applies them again
+    }
+
+    /// <summary>The keyword style's colour (ARGB) and boldness, and the editor's font size and face.</summary>
+    static string Style(MainForm m)
+    {
+        var ed = Ui.Editor(m);
+        var k = ed.Document.Language.HighlightingStyles["KeywordStyle"];
+        return k.ForeColor.ToArgb() + " " + (k.Bold == ActiproSoftware.ComponentModel.DefaultableBoolean.True) + " " + ed.Font.Size + " " + ed.Font.Name;
     }
 
     [Fact]
