@@ -106,8 +106,10 @@ public class SimpleLanguageTests : IDisposable
         Assert.Equal("DefaultStyle 0", styles["Identifier"]);   // M5: the default state has its style
         Assert.Equal("DefaultStyle 0", styles["("]);
         var box = Box;
-        Pump(() => false, 300);   // the editor shows them so (lines without a tab: the stand-in keeps tab lines plain)
+        Pump(() => false, 300);   // the editor shows them so, on tab-indented lines too
         box.Select(Doc.Text.IndexOf("function Add"), 8);
+        Assert.Equal(Color.Blue.ToArgb(), box.SelectionColor.ToArgb());
+        box.Select(Doc.Text.IndexOf("return x"), 6);
         Assert.Equal(Color.Blue.ToArgb(), box.SelectionColor.ToArgb());
         box.Select(0, 2);
         Assert.Equal(Color.Green.ToArgb(), box.SelectionColor.ToArgb());
