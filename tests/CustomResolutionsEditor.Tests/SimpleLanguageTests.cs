@@ -169,7 +169,7 @@ public class SimpleLanguageTests : IDisposable
         Assert.Equal(new[] { "function Add(x, y)\nThis function has 2 parameter(s)." }, Popups());
         editor.Caret.Offset = Doc.Text.IndexOf("result * y") + 9;
         Assert.True(language.ShowIntelliPromptQuickInfo(editor));
-        Assert.Equal(new[] { "(parameter)  y\nParameter is of function IncrementAndMultiply." }, Popups());
+        Assert.Equal(new[] { "(parameter) y\nParameter is of function IncrementAndMultiply." }, Popups());
         editor.Caret.Offset = 5;   // inside the comment
         Assert.False(language.ShowIntelliPromptQuickInfo(editor));
         Assert.Empty(Popups());

@@ -44,12 +44,13 @@ namespace ActiproSoftware.SyntaxEditor
             return text?.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
         }
 
-        /// <summary>The text of markup with its tags removed, &lt;br/&gt; as a line break, entities decoded, trimmed.</summary>
+        /// <summary>The text of markup with its tags removed (an image with the space after it), &lt;br/&gt; as a line break, entities decoded, trimmed.</summary>
         internal static string MarkupToPlainText(string markup)
         {
             if (string.IsNullOrEmpty(markup))
                 return string.Empty;
             string text = Regex.Replace(markup, @"<br\s*/?>", "\n", RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, @"<img[^>]*>\s?", string.Empty, RegexOptions.IgnoreCase);
             return WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", string.Empty)).Trim();
         }
 
