@@ -113,7 +113,6 @@ namespace CustomResolutionsManagerHost
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
-            manager.CRManager.SaveAll();
             manager.Dispose();
             base.OnFormClosed(e);
         }

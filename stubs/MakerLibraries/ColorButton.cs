@@ -1,6 +1,7 @@
 // Stand-in for the maker's PowerLanguage editor library: a button that picks a colour.
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace PowerLanguage.Editor.windows
@@ -31,6 +32,13 @@ namespace PowerLanguage.Editor.windows
             base.OnClick(e);
             using (var dialog = new ColorDialog { Color = Color, FullOpen = true })
             {
+                // Mono's colour dialog is a managed form kept in CommonDialog.form; Windows' native one has no such field and places itself.
+                var form = typeof(CommonDialog).GetField("form", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialog) as Form;
+                if (form != null)
+                {
+                    form.StartPosition = FormStartPosition.Manual;
+                    form.Location = ColorDlgPos;
+                }
                 if (dialog.ShowDialog(FindForm()) != DialogResult.OK)
                     return;
                 Color = dialog.Color;
