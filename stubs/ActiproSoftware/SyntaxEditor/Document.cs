@@ -194,10 +194,10 @@ namespace ActiproSoftware.SyntaxEditor
                 editor.RaiseUserInterfaceUpdate();
         }
 
-        internal void OnIndicatorChanged(object indicator, bool added)
+        internal void OnIndicatorChanged(bool added)
         {
             foreach (SyntaxEditor editor in Editors.ToArray())
-                editor.OnIndicatorChanged(indicator, added);
+                editor.OnIndicatorChanged(added);
         }
 
         internal void OnUndoRedoStateChanged(bool enabledStatesChanged)

@@ -362,6 +362,7 @@ namespace ActiproSoftware.SyntaxEditor
 
         private void Replace(int offset, int length, string text, bool select)
         {
+            text = Document.Normalize(text);
             Document.ReplaceText(offset, length, text);
             editor.SetSelection(select ? offset : offset + text.Length, offset + text.Length);
         }

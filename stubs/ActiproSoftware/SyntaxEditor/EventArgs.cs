@@ -56,13 +56,7 @@ namespace ActiproSoftware.SyntaxEditor
         public string Key { get; }
     }
 
-    public class IndicatorEventArgs : EventArgs
-    {
-        internal IndicatorEventArgs(object indicator) { Indicator = indicator; }
-
-        /// <summary>The span or line indicator added or removed.</summary>
-        public object Indicator { get; }
-    }
+    public class IndicatorEventArgs : EventArgs { }
 
     public class DocumentModificationEventArgs : EventArgs
     {

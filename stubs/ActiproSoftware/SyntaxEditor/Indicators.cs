@@ -62,13 +62,13 @@ namespace ActiproSoftware.SyntaxEditor
             indicator.TextRange = new TextRange(textRange.FirstOffset, textRange.LastOffset);
             indicator.Layer = this;
             indicators.Add(indicator);
-            Document?.OnIndicatorChanged(indicator, true);
+            Document?.OnIndicatorChanged(true);
         }
 
         internal void Remove(SpanIndicator indicator)
         {
             if (indicators.Remove(indicator))
-                Document?.OnIndicatorChanged(indicator, false);
+                Document?.OnIndicatorChanged(false);
         }
 
         public IEnumerator<SpanIndicator> GetEnumerator() => indicators.GetEnumerator();
@@ -168,7 +168,7 @@ namespace ActiproSoftware.SyntaxEditor
         {
             indicator.LineIndex = lineIndex;
             document.LineIndicatorList.Add(indicator);
-            document.OnIndicatorChanged(indicator, true);
+            document.OnIndicatorChanged(true);
         }
 
         /// <summary>Removes the indicators with the name.</summary>
@@ -177,7 +177,7 @@ namespace ActiproSoftware.SyntaxEditor
             foreach (BookmarkLineIndicator indicator in Items.Where(i => i.Name == name).ToList())
             {
                 document.LineIndicatorList.Remove(indicator);
-                document.OnIndicatorChanged(indicator, false);
+                document.OnIndicatorChanged(false);
             }
         }
 

@@ -6,13 +6,7 @@ namespace ActiproSoftware.SyntaxEditor
     /// <summary>A node of a parse tree.</summary>
     public interface IAstNode
     {
-        IAstNode ParentNode { get; }
-
         IAstNodeList ChildNodes { get; }
-
-        TextRange TextRange { get; }
-
-        int StartOffset { get; }
 
         int EndOffset { get; }
 

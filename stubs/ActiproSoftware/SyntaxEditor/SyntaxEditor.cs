@@ -225,11 +225,11 @@ namespace ActiproSoftware.SyntaxEditor
             DocumentSyntaxLanguageLoaded?.Invoke(this, new SyntaxLanguageEventArgs(document.Language));
         }
 
-        internal void OnIndicatorChanged(object indicator, bool added)
+        internal void OnIndicatorChanged(bool added)
         {
             textBox.Invalidate();
             margin.Invalidate();
-            (added ? DocumentIndicatorAdded : DocumentIndicatorRemoved)?.Invoke(this, new IndicatorEventArgs(indicator));
+            (added ? DocumentIndicatorAdded : DocumentIndicatorRemoved)?.Invoke(this, new IndicatorEventArgs());
         }
 
         internal void RaiseDocumentModifiedChanged() => DocumentModifiedChanged?.Invoke(this, EventArgs.Empty);
