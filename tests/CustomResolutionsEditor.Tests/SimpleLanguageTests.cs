@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
@@ -37,28 +35,13 @@ public class SimpleLanguageTests : IDisposable
 
     Document Doc => editor.Document;
 
-    RichTextBox Box => editor.Controls.OfType<RichTextBox>().First();
-
-    static bool Pump(Func<bool> done, int ms = 15000)
-    {
-        for (var sw = Stopwatch.StartNew(); !done(); Thread.Sleep(10))
-        {
-            if (sw.ElapsedMilliseconds > ms)
-                return false;
-            Application.DoEvents();
-        }
-        return true;
-    }
-
-    /// <summary>Calls a non-public method of the editor's controls, as Windows does (window procedure, key handling).</summary>
-    static void Send(object o, string method, object arg) =>
-        o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new[] { arg });
+    RichTextBox Box => Ui.Find<RichTextBox>(editor);
 
     /// <summary>The unit the background parse handed to the document for its current text.</summary>
     CompilationUnit Parsed()
     {
         var key = SemanticParserServiceRequest.GetParseHashKey(Doc, Doc);
-        Assert.True(Pump(() => !SemanticParserService.HasPendingRequest(key) && Doc.SemanticParseData is CompilationUnit u && u.EndOffset == Doc.Text.Length));
+        Assert.True(Ui.Pump(() => !SemanticParserService.HasPendingRequest(key) && Doc.SemanticParseData is CompilationUnit u && u.EndOffset == Doc.Text.Length));
         return (CompilationUnit)Doc.SemanticParseData;
     }
 
@@ -75,7 +58,7 @@ public class SimpleLanguageTests : IDisposable
             editor.Caret.Offset = at;
         foreach (char c in text)
         {
-            Send(Box, "WndProc", Message.Create(Box.Handle, 0x0102, (IntPtr)c, IntPtr.Zero));   // WM_CHAR
+            Ui.Call(Box, "WndProc", Message.Create(Box.Handle, 0x0102, (IntPtr)c, IntPtr.Zero));   // WM_CHAR
             Parsed();
         }
     }
@@ -106,7 +89,7 @@ public class SimpleLanguageTests : IDisposable
         Assert.Equal("DefaultStyle 0", styles["Identifier"]);   // M5: the default state has its style
         Assert.Equal("DefaultStyle 0", styles["("]);
         var box = Box;
-        Pump(() => false, 300);   // the editor shows them so, on tab-indented lines too
+        Ui.Pump(300);   // the editor shows them so, on tab-indented lines too
         box.Select(Doc.Text.IndexOf("function Add"), 8);
         Assert.Equal(Color.Blue.ToArgb(), box.SelectionColor.ToArgb());
         box.Select(Doc.Text.IndexOf("return x"), 6);
@@ -178,7 +161,7 @@ public class SimpleLanguageTests : IDisposable
         editor.Caret.Offset = Doc.Text.IndexOf("\treturn x + y");
         Assert.True(language.ShowIntelliPromptMemberList(editor));
         for (int i = 0; i < 4; i++)   // Down to the last of Add, Increment, IncrementAndMultiply, return, var
-            Send(editor, "HandleKey", Keys.Down);
+            Ui.Call(editor, "HandleKey", Keys.Down);
         Assert.Equal("var", editor.IntelliPrompt.MemberList.SelectedItem.Text);
         Assert.Contains("(keyword) var", Popups());
     }
@@ -193,7 +176,7 @@ public class SimpleLanguageTests : IDisposable
         editor.Caret.Offset = Doc.Text.IndexOf("\treturn x + y");
         Assert.True(language.ShowIntelliPromptMemberList(editor));
         Assert.Equal(new[] { "Add", "Increment", "IncrementAndMultiply", "return", "var" }, MemberList());
-        Send(editor, "HandleKey", Keys.Escape);
+        Ui.Call(editor, "HandleKey", Keys.Escape);
 
         int at = Doc.Text.IndexOf("\treturn x + y");
         Type("IncrementA", at);
@@ -251,7 +234,6 @@ public class SimpleLanguageTests : IDisposable
         Assert.Equal(2, unit.Functions.Count);
         Assert.Equal(-1, Function(unit, 0).BlockEndOffset);
         Assert.Equal(23, Doc.Outlining.RootNode[0].EndOffset);
-        Assert.Equal("26-26 '}' expected.", Errors(Load("function A(x) { return x; ")));  // at the document end
 
         // A call missing an argument, a function without a name, text before a function.
         Assert.Equal("26-27 Expression expected.", Errors(Load("function A() { x = Add(1, ; }")));

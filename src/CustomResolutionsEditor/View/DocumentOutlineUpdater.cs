@@ -10,7 +10,6 @@ namespace CustomResolutionsEditor.View
     {
         private readonly Guid documentGuid;
         private readonly TreeView treeView;
-        private readonly HashSet<string> known = new HashSet<string>();
         private readonly HashSet<string> collapsed = new HashSet<string>();
 
         public DocumentOutlineUpdater(Guid documentGuid, TreeView treeView)
@@ -34,7 +33,6 @@ namespace CustomResolutionsEditor.View
         {
             foreach (TreeNode node in nodes)
             {
-                known.Add(node.FullPath);
                 if (node.Nodes.Count > 0 && !node.IsExpanded)
                     collapsed.Add(node.FullPath);
                 Remember(node.Nodes);
@@ -43,14 +41,12 @@ namespace CustomResolutionsEditor.View
 
         private void Add(TreeNodeCollection nodes, IAstNodeList children)
         {
-            if (children == null)
-                return;
             foreach (IAstNode child in children)
             {
                 var node = new TreeNode(child.DisplayText) { ImageIndex = child.ImageIndex, SelectedImageIndex = child.ImageIndex, Tag = child };
                 nodes.Add(node);
                 Add(node.Nodes, child.ChildNodes);
-                if (node.Nodes.Count > 0 && !(known.Contains(node.FullPath) && collapsed.Contains(node.FullPath)))
+                if (node.Nodes.Count > 0 && !collapsed.Contains(node.FullPath))
                     node.Expand();
             }
         }
