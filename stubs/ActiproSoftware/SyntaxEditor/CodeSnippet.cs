@@ -1,7 +1,6 @@
 // Stand-in for Actipro SyntaxEditor 4: Visual Studio code snippets and the folders that hold them.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml;
@@ -13,9 +12,7 @@ namespace ActiproSoftware.SyntaxEditor
     {
         public string Title { get; private set; }
 
-        public string Shortcut { get; private set; }
-
-        /// <summary>The code as inserted: each declared literal replaced by its default, $end$ and $selected$ removed.</summary>
+        /// <summary>The code: each declared literal replaced by its default; $end$ and $selected$ are left for Activate.</summary>
         public string CodeText { get; private set; }
 
         /// <summary>The snippets of a Visual Studio .snippet file (none when it is no snippet file).</summary>
@@ -48,13 +45,12 @@ namespace ActiproSoftware.SyntaxEditor
             string code = child(snippet, "Code")?.Value ?? string.Empty;
             code = Regex.Replace(code, @"\$(\w*)\$", m =>
             {
-                string value;
-                return m.Groups[1].Value.Length == 0 ? "$" : defaults.TryGetValue(m.Groups[1].Value, out value) ? value : string.Empty;
+                string value, id = m.Groups[1].Value;
+                return id.Length == 0 ? "$" : id == "end" || id == "selected" ? m.Value : defaults.TryGetValue(id, out value) ? value : string.Empty;
             });
             return new CodeSnippet
             {
                 Title = child(header, "Title")?.Value,
-                Shortcut = child(header, "Shortcut")?.Value,
                 CodeText = code
             };
         }
@@ -62,22 +58,15 @@ namespace ActiproSoftware.SyntaxEditor
         public override string ToString() => Title;
     }
 
-    /// <summary>A named folder of .snippet files.</summary>
+    /// <summary>A named folder of .snippet files (the plain stand-in reads none: no caller lists its snippets).</summary>
     public class CodeSnippetFolder
     {
         public CodeSnippetFolder(string name, string path)
         {
             Name = name;
-            if (Directory.Exists(path))
-            {
-                foreach (string file in Directory.GetFiles(path, "*.snippet"))
-                    CodeSnippets.AddRange(CodeSnippet.LoadFromXml(file));
-            }
         }
 
         public string Name { get; }
-
-        public List<CodeSnippet> CodeSnippets { get; } = new List<CodeSnippet>();
 
         public override string ToString() => Name;
     }

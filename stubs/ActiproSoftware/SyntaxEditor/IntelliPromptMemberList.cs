@@ -34,9 +34,9 @@ namespace ActiproSoftware.SyntaxEditor
 
     public class IntelliPromptMemberList : IEnumerable
     {
-        // Indexes in SyntaxEditor.ReflectionImageList.
-        private const int ClassImage = 0, DelegateImage = 4, EnumImage = 6, InterfaceImage = 8, StructImage = 10;
-        private const int EventImage = 12, FieldImage = 13, PropertyImage = 14, MethodImage = 15, NamespaceImage = 22;
+        // Indexes in SyntaxEditor.ReflectionImageList (the C# outline uses them too).
+        internal const int ClassImage = 0, DelegateImage = 4, EnumImage = 6, InterfaceImage = 8, StructImage = 10;
+        internal const int EventImage = 12, FieldImage = 13, PropertyImage = 14, MethodImage = 15, NamespaceImage = 22;
         private const int MaxVisibleItems = 10;
 
         private readonly SyntaxEditor editor;

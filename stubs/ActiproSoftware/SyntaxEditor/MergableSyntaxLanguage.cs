@@ -20,7 +20,10 @@ namespace ActiproSoftware.SyntaxEditor
 
     public struct LexicalStateAndIDTokenLexicalParseData : ITokenLexicalParseData
     {
-        public LexicalStateAndIDTokenLexicalParseData(ILexicalState lexicalState, byte id)
+        public LexicalStateAndIDTokenLexicalParseData(ILexicalState lexicalState, byte id) : this(lexicalState, (int)id) { }
+
+        /// <summary>For IDs past a byte (the C# language's Roslyn kinds).</summary>
+        internal LexicalStateAndIDTokenLexicalParseData(ILexicalState lexicalState, int id)
         {
             LexicalState = lexicalState;
             ID = id;

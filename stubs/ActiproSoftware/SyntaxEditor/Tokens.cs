@@ -52,7 +52,6 @@ namespace ActiproSoftware.SyntaxEditor
             StartOffset = startOffset;
             Length = length;
             flags = lexicalParseFlags;
-            ParentToken = parentToken;
             data = lexicalParseData;
         }
 
@@ -67,8 +66,6 @@ namespace ActiproSoftware.SyntaxEditor
         public int EndOffset => StartOffset + Length;
 
         public TextRange TextRange => new TextRange(StartOffset, EndOffset);
-
-        public IToken ParentToken { get; }
 
         public SyntaxLanguage Language { get; internal set; }
 
@@ -144,7 +141,7 @@ namespace ActiproSoftware.SyntaxEditor
         /// <summary>The token at the offset.</summary>
         public IToken Token => Tokens.GetTokenAtOffset(offset);
 
-        public string TokenText => TextOf(Token);
+        public string TokenText => document.GetTokenText(Token);
 
         public bool IsAtTokenStart => offset == Token.StartOffset;
 
@@ -176,12 +173,12 @@ namespace ActiproSoftware.SyntaxEditor
 
         private bool GoToMatchingToken(IToken token, string from, string to, int step)
         {
-            if (token == null || TextOf(token) != from)
+            if (token == null || document.GetTokenText(token) != from)
                 return false;
             int depth = 0;
             for (int i = Tokens.IndexOf(token.StartOffset); i >= 0 && i < Tokens.Count; i += step)
             {
-                string text = TextOf(Tokens[i]);
+                string text = document.GetTokenText(Tokens[i]);
                 if (text == from)
                     depth++;
                 else if (text == to && --depth == 0)
@@ -192,8 +189,6 @@ namespace ActiproSoftware.SyntaxEditor
             }
             return false;
         }
-
-        private string TextOf(IToken token) => token.Length == 0 ? string.Empty : document.Text.Substring(token.StartOffset, token.Length);
     }
 
     /// <summary>Walks a document's tokens by index.</summary>

@@ -9,15 +9,13 @@ using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Microsoft.CodeAnalysis.Text;
+using static ActiproSoftware.SyntaxEditor.IntelliPromptMemberList;
 
 namespace ActiproSoftware.SyntaxEditor.Addons.CSharp
 {
     /// <summary>C#: token keys are Roslyn's kind names (IdentifierToken, ClassKeyword, WhitespaceTrivia, …).</summary>
     public class CSharpSyntaxLanguage : DotNetSyntaxLanguage, ISemanticParserServiceProcessor
     {
-        // Indexes in SyntaxEditor.ReflectionImageList (as the member list uses them).
-        private const int ClassImage = 0, DelegateImage = 4, EnumImage = 6, InterfaceImage = 8, StructImage = 10;
-        private const int EventImage = 12, FieldImage = 13, PropertyImage = 14, MethodImage = 15, NamespaceImage = 22;
         private static readonly HashSet<SyntaxKind> ContextualKeywords = new HashSet<SyntaxKind>
         {
             SyntaxKind.VarKeyword, SyntaxKind.GetKeyword, SyntaxKind.SetKeyword, SyntaxKind.AddKeyword, SyntaxKind.RemoveKeyword,
@@ -64,14 +62,14 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp
             if (span.Start > end)
                 tokens.Add(CreateInvalidToken(end, span.Start - end, DefaultLexicalState));
             if (span.Length > 0 && span.Start >= end)
-                tokens.Add(CreateToken(span.Start, span.Length, LexicalParseFlags.None, null, new TokenData(DefaultLexicalState, (int)kind)));
+                tokens.Add(CreateToken(span.Start, span.Length, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(DefaultLexicalState, (int)kind)));
         }
 
         public override IToken CreateDocumentEndToken(int startOffset, ILexicalState lexicalState) =>
-            CreateToken(startOffset, 0, LexicalParseFlags.None, null, new TokenData(lexicalState, (int)SyntaxKind.EndOfFileToken));
+            CreateToken(startOffset, 0, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, (int)SyntaxKind.EndOfFileToken));
 
         public override IToken CreateInvalidToken(int startOffset, int length, ILexicalState lexicalState) =>
-            CreateToken(startOffset, length, LexicalParseFlags.None, null, new TokenData(lexicalState, (int)SyntaxKind.BadToken));
+            CreateToken(startOffset, length, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, (int)SyntaxKind.BadToken));
 
         public override string GetTokenString(int tokenID) => ((SyntaxKind)tokenID).ToString();
 
@@ -102,19 +100,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp
                     break;
             }
             return HighlightingStyles[key] ?? token.LexicalState?.DefaultHighlightingStyle;
-        }
-
-        private struct TokenData : ITokenLexicalParseData
-        {
-            public TokenData(ILexicalState lexicalState, int id)
-            {
-                LexicalState = lexicalState;
-                ID = id;
-            }
-
-            public ILexicalState LexicalState { get; }
-
-            public int ID { get; }
         }
 
         #endregion

@@ -13,11 +13,3 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Xml
     {
     }
 }
-
-namespace ActiproSoftware.SyntaxEditor.Addons.Xml.Dom
-{
-    /// <summary>The parse of an XML document; this stand-in makes none.</summary>
-    public class XmlCompilationUnit
-    {
-    }
-}
