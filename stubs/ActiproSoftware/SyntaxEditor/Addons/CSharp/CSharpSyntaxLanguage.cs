@@ -239,13 +239,9 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp.Dom
             this.block = block;
         }
 
-        public IAstNode ParentNode { get; private set; }
-
         public IAstNodeList ChildNodes => childNodes;
 
         public TextRange TextRange { get; }
-
-        public int StartOffset => TextRange.StartOffset;
 
         public int EndOffset => TextRange.EndOffset;
 
@@ -267,7 +263,7 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp.Dom
 
         internal CSharpAstNode Add(Microsoft.CodeAnalysis.SyntaxNode syntax, string displayText, int imageIndex, int navigationOffset, TextRange block)
         {
-            var node = new CSharpAstNode(new TextRange(syntax.SpanStart, syntax.Span.End), displayText, imageIndex, navigationOffset, block) { ParentNode = this };
+            var node = new CSharpAstNode(new TextRange(syntax.SpanStart, syntax.Span.End), displayText, imageIndex, navigationOffset, block);
             childNodes.Add(node);
             return node;
         }
