@@ -1,6 +1,7 @@
 using ActiproSoftware.ComponentModel;
 using ActiproSoftware.SyntaxEditor;
 using ActiproSoftware.SyntaxEditor.Addons.CSharp;
+using ActiproSoftware.SyntaxEditor.Addons.CSharp.Dom;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom;
 using ActiproSoftware.SyntaxEditor.Addons.Dynamic;
 using ActiproSoftware.SyntaxEditor.Addons.Xml;
@@ -636,8 +637,7 @@ namespace CustomResolutionsEditor.View
             if (GetPathDialog(ref baseDir))
             {
                 // The folder name comes from the text between the first "namespace" and the first
-                // "{" in the document. The offset of 9 is the length of "namespace". This assumes
-                // no "{" appears before the namespace keyword.
+                // "{" after it. The offset of 9 is the length of "namespace".
                 int startIndex = editor.Text.IndexOf("namespace");
                 int endIndex = -1;
 
@@ -648,7 +648,7 @@ namespace CustomResolutionsEditor.View
 
                 {
                     startIndex += 9;
-                    endIndex = editor.Text.IndexOf("{");
+                    endIndex = editor.Text.IndexOf("{", startIndex);
                     temp = editor.Text.Substring(startIndex, endIndex - startIndex).Trim(new char[] { ' ', '\r', '\n', '\t' });
                 }
 
@@ -2359,7 +2359,7 @@ namespace CustomResolutionsEditor.View
                     // The 9 skips the word "namespace". The DLL is named after the namespace when
                     // no manager service responds.
                     int startIndex = editor.Text.IndexOf("namespace") + 9;
-                    int endIndex = editor.Text.IndexOf("{");
+                    int endIndex = editor.Text.IndexOf("{", startIndex);
                     string temp = editor.Text.Substring(startIndex, endIndex - startIndex).Trim(new char[] { ' ', '\r', '\n', '\t' });
                     dllName = string.Format("{0}.dll", Path.Combine(Path.GetDirectoryName(editor.Document.Filename), temp));
                 }
