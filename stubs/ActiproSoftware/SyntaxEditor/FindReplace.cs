@@ -10,16 +10,12 @@ namespace ActiproSoftware.SyntaxEditor
         public string FindText { get; set; } = string.Empty;
 
         public string ReplaceText { get; set; } = string.Empty;
-
-        public bool MatchCase { get; set; }
-
-        public bool SearchUp { get; set; }
     }
 
     public enum FindReplaceStatusChangeType
     {
         Find,
-        /// <summary>The search went past the document's end and wrapped, or found nothing.</summary>
+        /// <summary>The search went past the document's end and wrapped.</summary>
         FindPastDocumentEnd,
         Replace,
         Ready
@@ -46,7 +42,6 @@ namespace ActiproSoftware.SyntaxEditor
         private readonly SyntaxEditor editor;
         private readonly FindReplaceOptions options;
         private readonly TextBox findTextBox, replaceTextBox;
-        private readonly CheckBox matchCaseCheckBox, searchUpCheckBox;
 
         public FindReplaceForm(SyntaxEditor editor, FindReplaceOptions options)
         {
@@ -57,21 +52,18 @@ namespace ActiproSoftware.SyntaxEditor
             MaximizeBox = false;
             MinimizeBox = false;
             ShowInTaskbar = false;
-            ClientSize = new Size(420, 126);
+            ClientSize = new Size(420, 100);
             findTextBox = new TextBox { Name = "findTextBox", Location = new Point(100, 10), Width = 210 };
             replaceTextBox = new TextBox { Name = "replaceTextBox", Location = new Point(100, 38), Width = 210 };
-            matchCaseCheckBox = new CheckBox { Name = "matchCaseCheckBox", Text = "Match &case", Location = new Point(100, 66), AutoSize = true };
-            searchUpCheckBox = new CheckBox { Name = "searchUpCheckBox", Text = "Search &up", Location = new Point(210, 66), AutoSize = true };
             Controls.AddRange(new Control[]
             {
                 new Label { Text = "Fi&nd what:", Location = new Point(8, 13), AutoSize = true }, findTextBox,
-                new Label { Text = "Re&place with:", Location = new Point(8, 41), AutoSize = true }, replaceTextBox,
-                matchCaseCheckBox, searchUpCheckBox
+                new Label { Text = "Re&place with:", Location = new Point(8, 41), AutoSize = true }, replaceTextBox
             });
             Button findNextButton = AddButton("findNextButton", "&Find Next", 8, (sender, e) => FindNext(null, true));
             AddButton("replaceButton", "&Replace", 36, (sender, e) => Replace());
             AddButton("replaceAllButton", "Replace &All", 64, (sender, e) => ReplaceAll());
-            Button closeButton = AddButton("closeButton", "Close", 92, (sender, e) => HideForm());
+            Button closeButton = AddButton("closeButton", "Close", 66, (sender, e) => HideForm());
             AcceptButton = findNextButton;
             CancelButton = closeButton;
         }
@@ -87,8 +79,6 @@ namespace ActiproSoftware.SyntaxEditor
             string selected = selection.Length > 0 ? editor.Document.Text.Substring(selection.FirstOffset, selection.Length) : string.Empty;
             findTextBox.Text = selected.Length > 0 && selected.IndexOf('\n') < 0 ? selected : options.FindText;
             replaceTextBox.Text = options.ReplaceText;
-            matchCaseCheckBox.Checked = options.MatchCase;
-            searchUpCheckBox.Checked = options.SearchUp;
             findTextBox.SelectAll();
             findTextBox.Focus();
         }
@@ -117,30 +107,30 @@ namespace ActiproSoftware.SyntaxEditor
             return button;
         }
 
-        private StringComparison Comparison => options.MatchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
-
         private void ReadOptions()
         {
             options.FindText = findTextBox.Text;
             options.ReplaceText = replaceTextBox.Text;
-            options.MatchCase = matchCaseCheckBox.Checked;
-            options.SearchUp = searchUpCheckBox.Checked;
         }
 
-        /// <summary>Selects the next match from an offset (default: beyond the selection), wrapping at the document's end.</summary>
+        /// <summary>Selects the next match from an offset (default: the selection's end), wrapping at the document's end.</summary>
         private void FindNext(int? from, bool report)
         {
             ReadOptions();
             string find = options.FindText, text = editor.Document.Text;
             if (find.Length == 0)
                 return;
-            TextRange selection = editor.SelectedView.Selection.TextRange;
-            int index = Search(text, find, from ?? (options.SearchUp ? selection.FirstOffset : selection.LastOffset));
+            int index = text.IndexOf(find, Math.Min(from ?? editor.SelectedView.Selection.TextRange.LastOffset, text.Length), StringComparison.OrdinalIgnoreCase);
             bool wrapped = index < 0;
             if (wrapped)
-                index = Search(text, find, options.SearchUp ? text.Length : 0);
-            if (index >= 0)
-                editor.SelectedView.Selection.SelectRange(new TextRange(index, index + find.Length));
+                index = text.IndexOf(find, StringComparison.OrdinalIgnoreCase);
+            if (index < 0)
+            {
+                if (report)
+                    NotFound();
+                return;
+            }
+            editor.SelectedView.Selection.SelectRange(new TextRange(index, index + find.Length));
             if (report)
                 OnStatusChanged(wrapped ? FindReplaceStatusChangeType.FindPastDocumentEnd : FindReplaceStatusChangeType.Find);
         }
@@ -151,13 +141,13 @@ namespace ActiproSoftware.SyntaxEditor
             ReadOptions();
             string find = options.FindText, text = editor.Document.Text;
             TextRange selection = editor.SelectedView.Selection.TextRange;
-            if (find.Length == 0 || selection.Length != find.Length || string.Compare(text, selection.FirstOffset, find, 0, find.Length, Comparison) != 0)
+            if (find.Length == 0 || selection.Length != find.Length || string.Compare(text, selection.FirstOffset, find, 0, find.Length, StringComparison.OrdinalIgnoreCase) != 0)
             {
                 FindNext(null, true);
                 return;
             }
             editor.Document.ReplaceText(selection.FirstOffset, selection.Length, options.ReplaceText);
-            FindNext(selection.FirstOffset + (options.SearchUp ? 0 : options.ReplaceText.Length), false);
+            FindNext(selection.FirstOffset + options.ReplaceText.Length, false);
             OnStatusChanged(FindReplaceStatusChangeType.Replace);
         }
 
@@ -169,22 +159,17 @@ namespace ActiproSoftware.SyntaxEditor
             if (find.Length == 0)
                 return;
             int count = 0;
-            for (int index = 0; (index = editor.Document.Text.IndexOf(find, index, Comparison)) >= 0; index += options.ReplaceText.Length, count++)
+            for (int index = 0; (index = editor.Document.Text.IndexOf(find, index, StringComparison.OrdinalIgnoreCase)) >= 0; index += options.ReplaceText.Length, count++)
                 editor.Document.ReplaceText(index, find.Length, options.ReplaceText);
-            OnStatusChanged(count > 0 ? FindReplaceStatusChangeType.Replace : FindReplaceStatusChangeType.FindPastDocumentEnd);
+            if (count > 0)
+                OnStatusChanged(FindReplaceStatusChangeType.Replace);
+            else
+                NotFound();
         }
 
-        /// <summary>The first match from the offset in the search direction (up: the nearest starting before it), or -1.</summary>
-        private int Search(string text, string find, int from)
+        private void NotFound()
         {
-            if (!options.SearchUp)
-                return from <= text.Length ? text.IndexOf(find, from, Comparison) : -1;
-            for (int i = Math.Min(from - 1, text.Length - find.Length); i >= 0; i--)
-            {
-                if (string.Compare(text, i, find, 0, find.Length, Comparison) == 0)
-                    return i;
-            }
-            return -1;
+            MessageBox.Show(this, string.Format("The text \"{0}\" was not found.", options.FindText), Text);
         }
 
         private void OnStatusChanged(FindReplaceStatusChangeType changeType)
