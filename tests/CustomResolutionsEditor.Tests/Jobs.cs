@@ -196,6 +196,7 @@ public class Jobs : EditorTest
         {
             var ed = Ui.Editor(m);
             Func<string> states = () => string.Join(",", new[] { "editUndoMenuItem", "tsEditUndo", "editRedoMenuItem", "tsEditRedo" }.Select(n => Ui.Get<ToolStripItem>(m, n).Enabled ? "1" : "0"));
+            Assert.Equal("0,0,0,0", states());
             ed.Text = "hello world";
             Assert.Equal("1,1,0,0", states());
             Ui.Click(m, "editUndoMenuItem");
@@ -250,6 +251,11 @@ public class Jobs : EditorTest
             Assert.Equal(string.Format(Ui.Res("StatusBarMessage_Replace"), "foo", "bar"), status.Text);
             Ui.Press(form, "replaceAllButton");
             Assert.Equal("bar one bar two", ed.Text);
+            Ui.Named<TextBox>(form, "findTextBox").Text = "absent";
+            Ui.MessageBox("OK");
+            Ui.Press(form, "findNextButton");
+            Assert.True(Ui.AllAnswered());
+            Assert.Equal(string.Format(Ui.Res("StatusBarMessage_Replace"), "foo", "bar"), status.Text);
         }
     }
 
@@ -258,7 +264,7 @@ public class Jobs : EditorTest
     {
         using (var m = Ui.Main())
         {
-            var file = Ui.Open(m, "namespace CompOk\n{\n    public class C { }\n}\n");
+            var file = Ui.Open(m, "// header {x}\nnamespace CompOk\n{\n    public class C { }\n}\n");
             Ui.Click(m, "mCompile");
             Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(file), "CompOk.dll")));
             var ed = Ui.Editor(m);
