@@ -73,6 +73,7 @@ namespace CustomResolutionsManager.ViewModel
                 if (!string.Equals(Path.GetFullPath(target), Path.GetFullPath(filePath), StringComparison.OrdinalIgnoreCase))
                     File.Copy(filePath, target, true);
                 plugin.Dll = Path.GetFileName(filePath);
+                CRManager.Save(plugin);
                 return true;
             }
             catch (Exception e)
