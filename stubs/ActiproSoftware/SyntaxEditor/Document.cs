@@ -84,7 +84,8 @@ namespace ActiproSoftware.SyntaxEditor
             set { ReplaceText(0, text.Length, value); }
         }
 
-        public int TabSize => 4;
+        /// <summary>Mono's text box draws each tab eight spaces wide (not on to a tab stop).</summary>
+        public int TabSize => 8;
 
         public Guid Guid { get; } = Guid.NewGuid();
 

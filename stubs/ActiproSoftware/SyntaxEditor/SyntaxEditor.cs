@@ -21,6 +21,8 @@ namespace ActiproSoftware.SyntaxEditor
         private readonly List<Tuple<Color, Color, FontStyle>> formats = new List<Tuple<Color, Color, FontStyle>>();
         private readonly Dictionary<FontStyle, Font> fonts = new Dictionary<FontStyle, Font>();
         private readonly ToolTip toolTip = new ToolTip();
+        // Mono raises MouseHover once each time the mouse enters a control; this timer raises it each time the mouse rests.
+        private readonly Timer hoverTimer = new Timer { Interval = SystemInformation.MouseHoverTime };
         private Document document;
         private int updating;
         private bool quickInfoChord;
@@ -40,6 +42,11 @@ namespace ActiproSoftware.SyntaxEditor
             SelectedView = new EditorView(this);
             IntelliPrompt = new IntelliPrompt(this);
             Document = new Document();
+            hoverTimer.Tick += (sender, e) =>
+            {
+                hoverTimer.Stop();
+                OnTextBoxMouseHover();
+            };
         }
 
         #region Events
@@ -325,6 +332,8 @@ namespace ActiproSoftware.SyntaxEditor
                     textBox.SelectionColor = format.Item1.IsEmpty ? textBox.ForeColor : format.Item1;
                     textBox.SelectionBackColor = format.Item2.IsEmpty ? textBox.BackColor : format.Item2;
                 }
+                if (changes.Count > 0)
+                    textBox.DropEmptyRuns();
                 shown = wanted;
                 int textLength = textBox.TextLength;
                 if (textBox.GetCharIndexFromPosition(new Point(1, 1)) != top)
@@ -513,7 +522,7 @@ namespace ActiproSoftware.SyntaxEditor
             int offset = Caret.Offset, column = 0;
             DocumentPosition position = document.OffsetToPosition(offset);
             for (int i = offset - position.Character; i < offset; i++)
-                column = document.Text[i] == '\t' ? (column / document.TabSize + 1) * document.TabSize : column + 1;
+                column += document.Text[i] == '\t' ? document.TabSize : 1;
             SelectionChanged?.Invoke(this, new SelectionEventArgs(new DocumentPosition(position.Line + 1, position.Character + 1), column + 1));
         }
 
@@ -548,7 +557,8 @@ namespace ActiproSoftware.SyntaxEditor
                 return;
             mousePoint = e.Location;
             toolTip.Hide(textBox);
-            textBox.ResetHover();
+            hoverTimer.Stop();
+            hoverTimer.Start();
         }
 
         private void OnTextBoxDragDrop(DragEventArgs e)
@@ -590,6 +600,7 @@ namespace ActiproSoftware.SyntaxEditor
             {
                 document.Editors.Remove(this);
                 toolTip.Dispose();
+                hoverTimer.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -626,7 +637,7 @@ namespace ActiproSoftware.SyntaxEditor
                 // Mono moves the focus on a click only while the form holds it; after a dialog it may not, and keys went nowhere.
                 MouseDown += (sender, e) => Focus();
                 MouseDown += (sender, e) => editor.ViewMouseDown?.Invoke(editor, editor.MouseArgs(e, SyntaxEditorHitTestTarget.TextArea, this));
-                MouseHover += (sender, e) => editor.OnTextBoxMouseHover();
+                MouseLeave += (sender, e) => editor.hoverTimer.Stop();
                 MouseMove += (sender, e) => editor.OnTextBoxMouseMove(e);
                 VScroll += (sender, e) => editor.margin.Invalidate();
                 DragEnter += (sender, e) => e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) || e.Data.GetDataPresent(DataFormats.Text) ? DragDropEffects.Copy : DragDropEffects.None;
@@ -638,7 +649,21 @@ namespace ActiproSoftware.SyntaxEditor
                 }));
             }
 
-            internal void ResetHover() => ResetMouseEventArgs();
+            /// <summary>Mono leaves an empty run wherever text is formatted again; one at a line's end put a click past that end after the
+            /// line break, so the document's caret went to the next line while the drawn caret stayed. Mono's Line.Streamline drops them.</summary>
+            internal void DropEmptyRuns()
+            {
+                const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
+                object lines = typeof(TextBoxBase).GetField("document", flags)?.GetValue(this);
+                if (lines == null)
+                    return;
+                int count = (int)lines.GetType().GetField("lines", flags).GetValue(lines);
+                for (int i = 1; i <= count; i++)
+                {
+                    object line = lines.GetType().GetMethod("GetLine", flags).Invoke(lines, new object[] { i });
+                    line.GetType().GetMethod("Streamline", flags).Invoke(line, new object[] { count });
+                }
+            }
 
             protected override bool ProcessCmdKey(ref Message msg, Keys keyData) => editor.HandleKey(keyData) || base.ProcessCmdKey(ref msg, keyData);
 
