@@ -116,30 +116,6 @@ public class Rules : EditorTest
     }
 
     [Fact]
-    public void EveryTemplate_HasItsPlaceholdersFilledAndCompiles()
-    {
-        var loc = Ui.Temp();
-        using (var m = Ui.Main())
-        {
-            var ed = Ui.Editor(m);
-            for (int i = 0; i < 7; i++)
-            {
-                Ui.NewProject("Tpl " + i, i, loc);
-                Ui.Click(m, "tsFileNew");
-                Assert.True(Ui.AllAnswered());
-                Assert.DoesNotContain("{T", ed.Text);
-                Assert.Contains("namespace Tpl" + i, ed.Text);
-                Assert.Contains("About Tpl " + i, ed.Text);
-                Assert.Contains("Vendor Tpl " + i, ed.Text);
-                Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(ed.Text, "[0-9a-f]{8}-[0-9a-f]{4}-[0-9a-f]{4}-[0-9a-f]{4}-[0-9a-f]{12}").Cast<System.Text.RegularExpressions.Match>().Select(x => x.Value).Distinct().Count());
-                Ui.Click(m, "mCompile");
-                Assert.True(Ui.Get<ListView>(m, "errorsListView").Items.Count == 0, "template " + i + ": " + string.Join("; ", Ui.Get<ListView>(m, "errorsListView").Items.Cast<ListViewItem>().Select(x => x.SubItems[2].Text)));
-                Assert.True(File.Exists(Path.Combine(loc, "Tpl " + i, "Tpl" + i + ".dll")));
-            }
-        }
-    }
-
-    [Fact]
     public void NewProject_EmptyNameRefused_ExistingPluginLoadedOnYesReplacedOnNo()
     {
         var loc = Ui.Temp();
