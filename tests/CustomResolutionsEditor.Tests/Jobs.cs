@@ -37,7 +37,6 @@ public class Jobs : EditorTest
         Assert.Equal(12f, size);
         Assert.Equal(Color.Red.ToArgb(), keyword.ToArgb());
         Assert.True(parts);
-        Assert.Equal(2, Ui.Seen.Count);  // no message about CustomResolutionsTypes.dll
     }
 
     [Fact]

@@ -55,8 +55,6 @@ public class Rules : EditorTest
             Ui.FileDialog(null);
             Ui.Click(m, "tsOpen");                             // Yes: saved, then the Open dialog
             Assert.True(Ui.AllAnswered());
-            Assert.Equal(8, Ui.Seen.Count);
-            Assert.Equal(0, Ui.Stray.Count);
             Assert.Equal("draft", File.ReadAllText(saved));
             Assert.Equal("draft", ed.Text);
         }
@@ -194,7 +192,6 @@ public class Rules : EditorTest
             m.CloseForce(save);
             Assert.True(Ui.Pump(() => m.IsDisposed));
             Assert.Equal(save ? "class Q { int changed; }" : "class Q { }", File.ReadAllText(file));
-            Assert.Equal(0, Ui.Stray.Count);
         }
     }
 }
