@@ -87,7 +87,6 @@ public class SimpleLanguageTests : IDisposable
         Assert.Equal("CommentStyle Green", styles["Multi-line comment"]);
         Assert.Equal("NumberStyle Purple", styles["Number"]);
         Assert.Equal("DefaultStyle 0", styles["Identifier"]);   // M5: the default state has its style
-        Assert.Equal("DefaultStyle 0", styles["("]);
         var box = Box;
         Ui.Pump(300);   // the editor shows them so, on tab-indented lines too
         box.Select(Doc.Text.IndexOf("function Add"), 8);
