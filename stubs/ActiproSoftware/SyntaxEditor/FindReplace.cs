@@ -52,7 +52,7 @@ namespace ActiproSoftware.SyntaxEditor
             MaximizeBox = false;
             MinimizeBox = false;
             ShowInTaskbar = false;
-            ClientSize = new Size(420, 100);
+            ClientSize = new Size(420, 126);
             findTextBox = new TextBox { Name = "findTextBox", Location = new Point(100, 10), Width = 210 };
             replaceTextBox = new TextBox { Name = "replaceTextBox", Location = new Point(100, 38), Width = 210 };
             Controls.AddRange(new Control[]
@@ -63,7 +63,7 @@ namespace ActiproSoftware.SyntaxEditor
             Button findNextButton = AddButton("findNextButton", "&Find Next", 8, (sender, e) => FindNext(null, true));
             AddButton("replaceButton", "&Replace", 36, (sender, e) => Replace());
             AddButton("replaceAllButton", "Replace &All", 64, (sender, e) => ReplaceAll());
-            Button closeButton = AddButton("closeButton", "Close", 66, (sender, e) => HideForm());
+            Button closeButton = AddButton("closeButton", "Close", 92, (sender, e) => HideForm());
             AcceptButton = findNextButton;
             CancelButton = closeButton;
         }
