@@ -69,6 +69,7 @@ namespace ActiproSoftware.SyntaxEditor
         public IncrementalSearcher IncrementalSearch { get; }
     }
 
+    /// <summary>Plain stand-in: there is no incremental search mode, so nothing is typed into a search and nothing is found.</summary>
     public class IncrementalSearcher
     {
         private readonly SyntaxEditor editor;
@@ -78,31 +79,15 @@ namespace ActiproSoftware.SyntaxEditor
             this.editor = editor;
         }
 
-        /// <summary>The text searched for: the selection when a search starts with one, else the last text searched.</summary>
-        public string FindText { get; private set; } = string.Empty;
+        public string FindText => string.Empty;
 
         public bool SearchUp { get; private set; }
 
-        /// <summary>Selects the next match of <see cref="FindText"/> after the selection (before it when <paramref name="reverse"/>) and raises IncrementalSearch.</summary>
+        /// <summary>Raises IncrementalSearch with no results.</summary>
         public void PerformSearch(bool reverse)
         {
-            Selection selection = editor.SelectedView.Selection;
-            string text = editor.Document.Text;
             SearchUp = reverse;
-            if (selection.Length > 0)
-                FindText = text.Substring(selection.FirstOffset, selection.Length);
-            var results = new List<TextRange>();
-            if (FindText.Length > 0)
-            {
-                int index = reverse ? text.LastIndexOf(FindText, Math.Max(0, selection.FirstOffset - 1), StringComparison.Ordinal)
-                    : text.IndexOf(FindText, selection.LastOffset, StringComparison.Ordinal);
-                if (index >= 0 && (!reverse || index < selection.FirstOffset))
-                {
-                    results.Add(new TextRange(index, index + FindText.Length));
-                    selection.SelectRange(results[0]);
-                }
-            }
-            editor.RaiseIncrementalSearch(new IncrementalSearchEventArgs(IncrementalSearchEventType.Search, results));
+            editor.RaiseIncrementalSearch(new IncrementalSearchEventArgs(IncrementalSearchEventType.Search, new TextRange[0]));
         }
     }
 
@@ -162,8 +147,6 @@ namespace ActiproSoftware.SyntaxEditor
 
         public void CutAndAppendToClipboard()
         {
-            if (Selection.Length == 0)
-                return;
             CopyAndAppendToClipboard();
             ReplaceSelection(string.Empty, false);
         }
@@ -186,14 +169,8 @@ namespace ActiproSoftware.SyntaxEditor
 
         public void InsertFile(string path) => ReplaceSelection(File.ReadAllText(path), false);
 
-        public void DeleteLine()
-        {
-            DocumentLine line = CurrentDocumentLine;
-            int start = line.StartOffset, end = Math.Min(line.EndOffset + 1, Document.Text.Length);
-            if (end == line.EndOffset && start > 0)
-                start--;
-            Replace(start, end - start, string.Empty, false);
-        }
+        /// <summary>Deletes the caret's line with its line end.</summary>
+        public void DeleteLine() => Replace(CurrentDocumentLine.StartOffset, CurrentDocumentLine.EndOffset + 1 - CurrentDocumentLine.StartOffset, string.Empty, false);
 
         public void DuplicateLine()
         {
@@ -201,96 +178,52 @@ namespace ActiproSoftware.SyntaxEditor
             Document.ReplaceText(line.EndOffset, 0, "\n" + Document.GetSubstring(line.StartOffset, line.EndOffset - line.StartOffset));
         }
 
-        public void DeleteHorizontalWhitespace()
-        {
-            if (Selection.Length > 0)
-            {
-                ReplaceSelection(Regex.Replace(SelectedText, "[ \t]", string.Empty), true);
-                return;
-            }
-            string text = Document.Text;
-            int start = CaretOffset, end = CaretOffset;
-            while (start > 0 && (text[start - 1] == ' ' || text[start - 1] == '\t'))
-                start--;
-            while (end < text.Length && (text[end] == ' ' || text[end] == '\t'))
-                end++;
-            Replace(start, end - start, string.Empty, false);
-        }
+        /// <summary>Deletes the spaces and tabs in the selection.</summary>
+        public void DeleteHorizontalWhitespace() => ReplaceSelection(Regex.Replace(SelectedText, "[ \t]", string.Empty), true);
 
-        public void ChangeCharacterCasing(CharacterCasing casing)
-        {
-            TextInfo textInfo = CultureInfo.CurrentCulture.TextInfo;
-            ReplaceSelection(casing == CharacterCasing.Upper ? SelectedText.ToUpper() : casing == CharacterCasing.Lower ? SelectedText.ToLower() : textInfo.ToTitleCase(SelectedText.ToLower()), true);
-        }
+        /// <summary>Normal capitalizes each word of the selection.</summary>
+        public void ChangeCharacterCasing(CharacterCasing casing) =>
+            ReplaceSelection(casing == CharacterCasing.Upper ? SelectedText.ToUpper() : casing == CharacterCasing.Lower ? SelectedText.ToLower() : CultureInfo.CurrentCulture.TextInfo.ToTitleCase(SelectedText.ToLower()), true);
 
         public void ToggleCharacterCasing() =>
             ReplaceSelection(new string(SelectedText.Select(c => char.IsUpper(c) ? char.ToLower(c) : char.ToUpper(c)).ToArray()), true);
 
         /// <summary>Swaps the characters before and after the caret.</summary>
-        public void TransposeCharacters()
-        {
-            string text = Document.Text;
-            int offset = Math.Min(CaretOffset, text.Length - 1);
-            if (offset < 1)
-                return;
-            Replace(offset - 1, 2, text.Substring(offset, 1) + text.Substring(offset - 1, 1), false);
-        }
+        public void TransposeCharacters() => Transpose("(.)()(.)", Math.Max(0, CaretOffset - 1));
 
         /// <summary>Swaps the caret's line with the next one.</summary>
-        public void TransposeLines()
-        {
-            int index = Document.Lines.IndexOf(CaretOffset);
-            if (index + 1 >= Document.Lines.Count)
-                return;
-            DocumentLine line = Document.Lines[index], next = Document.Lines[index + 1];
-            string first = Document.GetSubstring(line.StartOffset, line.EndOffset - line.StartOffset), second = Document.GetSubstring(next.StartOffset, next.EndOffset - next.StartOffset);
-            Replace(line.StartOffset, next.EndOffset - line.StartOffset, second + "\n" + first, false);
-        }
+        public void TransposeLines() => Transpose(@"(.*)(\n)(.*)", CurrentDocumentLine.StartOffset);
 
         /// <summary>Swaps the word at the caret with the next word.</summary>
-        public void TransposeWords()
-        {
-            string text = Document.Text;
-            int start = CaretOffset;
-            while (start > 0 && IsWordChar(text[start - 1]))
-                start--;
-            Match match = new Regex(@"\G(\w+)(\W+)(\w+)").Match(text, start);
-            if (match.Success)
-                Replace(start, match.Length, match.Groups[3].Value + match.Groups[2].Value + match.Groups[1].Value, false);
-        }
+        public void TransposeWords() => Transpose(@"(\w+)(\W+)(\w+)", Regex.Match(Document.GetSubstring(0, CaretOffset), @"\w*\z").Index);
 
-        private static bool IsWordChar(char c) => char.IsLetterOrDigit(c) || c == '_';
+        /// <summary>Swaps the first and third groups of the pattern where it matches at <paramref name="start"/>.</summary>
+        private void Transpose(string pattern, int start)
+        {
+            Match match = new Regex(@"\G" + pattern).Match(Document.Text, start);
+            if (match.Success)
+                Replace(start, match.Length, match.Result("$3$2$1"), false);
+        }
 
         #endregion
 
         #region Line commands
 
-        /// <summary>Indents the selected lines, or inserts a tab when nothing is selected.</summary>
-        public void Indent()
-        {
-            if (Selection.Length == 0)
-                ReplaceSelection("\t", false);
-            else
-                EditLines(line => "\t" + line);
-        }
+        public void Indent() => EditLines(line => "\t" + line);
 
-        public void Outdent() => EditLines(Outdented);
+        public void Outdent() => EditLines(line => Regex.Replace(line, "^(\t| {1," + Document.TabSize + "})", string.Empty));
 
         public void CommentLines() => EditLines(line => CommentDelimiter + line);
 
-        public void UncommentLines() => EditLines(line =>
-        {
-            int index = line.IndexOf(CommentDelimiter, StringComparison.Ordinal);
-            return index >= 0 && line.Substring(0, index).Trim().Length == 0 ? line.Remove(index, CommentDelimiter.Length) : line;
-        });
+        public void UncommentLines() => EditLines(line => Regex.Replace(line, @"^(\s*)" + Regex.Escape(CommentDelimiter), "$1"));
 
         public void ConvertSpacesToTabs() => EditLines(line => line.Replace(Spaces, "\t"));
 
         public void ConvertTabsToSpaces() => EditLines(line => line.Replace("\t", Spaces));
 
-        public void TabifySelectedLines() => EditLines(line => Leading(line).Replace(Spaces, "\t") + line.TrimStart(' ', '\t'));
+        public void TabifySelectedLines() => EditLines(line => Regex.Replace(line, "^[ \t]+", m => m.Value.Replace(Spaces, "\t")));
 
-        public void UntabifySelectedLines() => EditLines(line => Leading(line).Replace("\t", Spaces) + line.TrimStart(' ', '\t'));
+        public void UntabifySelectedLines() => EditLines(line => Regex.Replace(line, "^[ \t]+", m => m.Value.Replace("\t", Spaces)));
 
         public void TrimTrailingWhitespace() => EditLines(line => line.TrimEnd(' ', '\t'));
 
@@ -299,18 +232,6 @@ namespace ActiproSoftware.SyntaxEditor
         private string CommentDelimiter => (Document.Language as MergableSyntaxLanguage)?.LineCommentDelimiter ?? "//";
 
         private string Spaces => new string(' ', Document.TabSize);
-
-        private static string Leading(string line) => line.Substring(0, line.Length - line.TrimStart(' ', '\t').Length);
-
-        private string Outdented(string line)
-        {
-            if (line.StartsWith("\t"))
-                return line.Substring(1);
-            int spaces = 0;
-            while (spaces < Document.TabSize && spaces < line.Length && line[spaces] == ' ')
-                spaces++;
-            return line.Substring(spaces);
-        }
 
         private void EditLines(Func<string, string> edit) => EditBlock(lines => lines.Select(edit));
 
@@ -344,17 +265,9 @@ namespace ActiproSoftware.SyntaxEditor
             editor.Caret.Offset = Document.Lines[target].StartOffset;
         }
 
-        /// <summary>Adds an outlining node over the selection (inside the node that holds it); null when nothing is selected.</summary>
-        public OutliningNode CreateOutliningNodeFromSelection(object parseData)
-        {
-            if (Selection.Length == 0)
-                return null;
-            OutliningNode root = Document.Outlining.RootNode;
-            OutliningNode parent = root.FindNodeRecursive(Selection.FirstOffset);
-            while (parent != null && parent.EndOffset < Selection.LastOffset)
-                parent = parent.Parent;
-            return (parent ?? root).AddChild(Selection.FirstOffset, Selection.LastOffset);
-        }
+        /// <summary>Adds a top-level outlining node over the selection; null when nothing is selected.</summary>
+        public OutliningNode CreateOutliningNodeFromSelection(object parseData) =>
+            Selection.Length == 0 ? null : Document.Outlining.RootNode.AddChild(Selection.FirstOffset, Selection.LastOffset);
 
         #endregion
 
