@@ -10,16 +10,13 @@ namespace ActiproSoftware.SyntaxEditor
     [Flags]
     public enum IntelliPromptTypeMemberFlags
     {
-        Constructor = 0x1, Event = 0x2, Field = 0x4, Method = 0x8, Property = 0x10, AllMemberTypes = 0x1F,
-        Public = 0x100, NonPublic = 0x200, AllAccessTypes = 0x300,
-        Instance = 0x1000, Static = 0x2000
+        AllMemberTypes = 0x1F, AllAccessTypes = 0x300, Static = 0x2000
     }
 
     [Flags]
     public enum IntelliPromptNamespaceAndTypeFlags
     {
-        Namespaces = 0x1, Types = 0x2, NamespacesAndTypes = 0x3,
-        Public = 0x10, NonPublic = 0x20
+        NamespacesAndTypes = 0x3, Public = 0x10
     }
 
     public enum CodeSnippetTypes

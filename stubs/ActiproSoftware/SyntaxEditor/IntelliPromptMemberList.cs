@@ -34,7 +34,7 @@ namespace ActiproSoftware.SyntaxEditor
 
     public class IntelliPromptMemberList : IEnumerable
     {
-        // Indexes in SyntaxEditor.ReflectionImageList (the C# outline uses them too).
+        // Indexes in SyntaxEditor.ReflectionImageList, for the C# outline.
         internal const int ClassImage = 0, DelegateImage = 4, EnumImage = 6, InterfaceImage = 8, StructImage = 10;
         internal const int EventImage = 12, FieldImage = 13, PropertyImage = 14, MethodImage = 15, NamespaceImage = 22;
         private const int MaxVisibleItems = 10;
@@ -117,71 +117,14 @@ namespace ActiproSoftware.SyntaxEditor
             Insert(matches[0], startOffset, Math.Max(startOffset + length, editor.Caret.Offset));
         }
 
-        /// <summary>Adds one item per member name of a type.</summary>
+        /// <summary>Adds nothing: the plain list reads no types (only editor_TriggerActivated calls this, which never fires for C#).</summary>
         public void AddReflectionForTypeMembers(Type type, IntelliPromptTypeMemberFlags flags)
         {
-            BindingFlags bindingFlags = BindingFlags.FlattenHierarchy;
-            if ((flags & IntelliPromptTypeMemberFlags.Public) != 0) bindingFlags |= BindingFlags.Public;
-            if ((flags & IntelliPromptTypeMemberFlags.NonPublic) != 0) bindingFlags |= BindingFlags.NonPublic;
-            if ((flags & IntelliPromptTypeMemberFlags.Instance) != 0) bindingFlags |= BindingFlags.Instance;
-            if ((flags & IntelliPromptTypeMemberFlags.Static) != 0) bindingFlags |= BindingFlags.Static;
-            HashSet<string> names = new HashSet<string>();
-            foreach (MemberInfo member in type.GetMembers(bindingFlags))
-            {
-                IntelliPromptTypeMemberFlags kind;
-                int image;
-                switch (member)
-                {
-                    case ConstructorInfo c when !c.IsStatic: kind = IntelliPromptTypeMemberFlags.Constructor; image = MethodImage; break;
-                    case MethodInfo m when !m.IsSpecialName: kind = IntelliPromptTypeMemberFlags.Method; image = MethodImage; break;
-                    case PropertyInfo p: kind = IntelliPromptTypeMemberFlags.Property; image = PropertyImage; break;
-                    case FieldInfo f when !f.IsSpecialName: kind = IntelliPromptTypeMemberFlags.Field; image = FieldImage; break;
-                    case EventInfo e: kind = IntelliPromptTypeMemberFlags.Event; image = EventImage; break;
-                    default: continue;
-                }
-                string name = kind == IntelliPromptTypeMemberFlags.Constructor ? TypeName(type) : member.Name;
-                if ((flags & kind) == 0 || name.IndexOfAny(new[] { '<', '.' }) >= 0 || !names.Add(name))
-                    continue;
-                items.Add(new IntelliPromptMemberListItem(name, image, member) { Description = Describe(member) });
-            }
         }
 
-        /// <summary>
-        /// Adds the child namespaces and the types of each named namespace found in the assemblies
-        /// (flags per assembly); typeFilter (may be null) picks types; fullNames lists full names.
-        /// </summary>
+        /// <summary>Adds nothing, as <see cref="AddReflectionForTypeMembers"/>.</summary>
         public void AddReflectionForAssemblyNamespacesAndTypes(Assembly[] assemblies, IntelliPromptNamespaceAndTypeFlags[] flags, StringCollection namespaceNames, Predicate<Type> typeFilter, bool fullNames)
         {
-            HashSet<string> added = new HashSet<string>();
-            for (int i = 0; i < assemblies.Length; i++)
-            {
-                IntelliPromptNamespaceAndTypeFlags assemblyFlags = flags[i];
-                foreach (Type type in GetTypes(assemblies[i]))
-                {
-                    if (type.IsNested || type.Name.IndexOf('<') >= 0 || !(type.IsPublic ? (assemblyFlags & IntelliPromptNamespaceAndTypeFlags.Public) != 0 : (assemblyFlags & IntelliPromptNamespaceAndTypeFlags.NonPublic) != 0))
-                        continue;
-                    if (typeFilter != null && !typeFilter(type))
-                        continue;
-                    string typeNamespace = type.Namespace ?? string.Empty;
-                    foreach (string name in namespaceNames)
-                    {
-                        if (typeNamespace == name)
-                        {
-                            string text = fullNames ? type.FullName : TypeName(type);
-                            if ((assemblyFlags & IntelliPromptNamespaceAndTypeFlags.Types) != 0 && added.Add("T:" + text))
-                                items.Add(new IntelliPromptMemberListItem(text, TypeImage(type), type));
-                        }
-                        else if ((assemblyFlags & IntelliPromptNamespaceAndTypeFlags.Namespaces) != 0 && (name.Length == 0 || typeNamespace.StartsWith(name + ".", StringComparison.Ordinal)))
-                        {
-                            int start = name.Length == 0 ? 0 : name.Length + 1, dot = typeNamespace.IndexOf('.', start);
-                            string child = dot < 0 ? typeNamespace : typeNamespace.Substring(0, dot);
-                            string text = fullNames ? child : child.Substring(start);
-                            if (text.Length > 0 && added.Add("N:" + text))
-                                items.Add(new IntelliPromptMemberListItem(text, NamespaceImage, child));
-                        }
-                    }
-                }
-            }
         }
 
         internal bool ProcessKey(Keys keyData)
@@ -317,52 +260,6 @@ namespace ActiproSoftware.SyntaxEditor
         private static bool StartsWith(IntelliPromptMemberListItem item, string prefix)
         {
             return item.Text != null && item.Text.StartsWith(prefix, StringComparison.OrdinalIgnoreCase);
-        }
-
-        private static IEnumerable<Type> GetTypes(Assembly assembly)
-        {
-            try
-            {
-                return assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                return e.Types.Where(type => type != null);
-            }
-            catch (Exception)
-            {
-                return Enumerable.Empty<Type>();
-            }
-        }
-
-        private static string TypeName(Type type)
-        {
-            int tick = type.Name.IndexOf('`');
-            return tick < 0 ? type.Name : type.Name.Substring(0, tick);
-        }
-
-        private static int TypeImage(Type type)
-        {
-            if (type.IsEnum) return EnumImage;
-            if (type.IsInterface) return InterfaceImage;
-            if (type.IsValueType) return StructImage;
-            return type.IsSubclassOf(typeof(Delegate)) ? DelegateImage : ClassImage;
-        }
-
-        private static string Describe(MemberInfo member)
-        {
-            string memberName = member is ConstructorInfo ? TypeName(member.DeclaringType) : member.Name;
-            string name = "<b>" + IntelliPrompt.EscapeMarkupText(TypeName(member.DeclaringType) + "." + memberName) + "</b>";
-            switch (member)
-            {
-                case MethodBase method:
-                    string parameters = string.Join(", ", method.GetParameters().Select(p => IntelliPrompt.EscapeMarkupText(TypeName(p.ParameterType)) + " " + p.Name));
-                    return (method is MethodInfo m ? IntelliPrompt.EscapeMarkupText(TypeName(m.ReturnType)) + " " : "") + name + "(" + parameters + ")";
-                case PropertyInfo property: return IntelliPrompt.EscapeMarkupText(TypeName(property.PropertyType)) + " " + name;
-                case FieldInfo field: return IntelliPrompt.EscapeMarkupText(TypeName(field.FieldType)) + " " + name;
-                case EventInfo e: return "event " + IntelliPrompt.EscapeMarkupText(TypeName(e.EventHandlerType)) + " " + name;
-            }
-            return name;
         }
     }
 }
