@@ -165,13 +165,10 @@ namespace ActiproSoftware.SyntaxEditor
             string deleted = text.Substring(offset, length);
             if (deleted == newText)
                 return;
-            int line = Lines.IndexOf(offset), lineDelta = newText.Count(c => c == '\n') - deleted.Count(c => c == '\n');
             text = text.Substring(0, offset) + newText + text.Substring(offset + length);
             lineStarts = null;
             foreach (SpanIndicator indicator in SpanIndicatorLayers.SelectMany(l => l))
                 indicator.TextRange = new TextRange(Shift(indicator.TextRange.StartOffset, offset, length, newText.Length), Shift(indicator.TextRange.EndOffset, offset, length, newText.Length));
-            foreach (BookmarkLineIndicator indicator in LineIndicatorList.Where(i => i.LineIndex > line))
-                indicator.LineIndex = Math.Max(line, indicator.LineIndex + lineDelta);
             UndoRedo.Record(offset, deleted, newText);
             Tokens = language.Lex(this);
             var e = new DocumentModificationEventArgs(offset, deleted, newText);

@@ -1,4 +1,4 @@
-// Stand-in for Actipro SyntaxEditor 4: span indicators (drawn as a background colour and a margin glyph) and bookmark line indicators.
+// Stand-in for Actipro SyntaxEditor 4: span indicators (drawn as a background colour and a margin glyph) and bookmark line indicators (held on the line they were added to, not drawn).
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
@@ -131,17 +131,10 @@ namespace ActiproSoftware.SyntaxEditor
 
         public string Name => DefaultName;
 
-        /// <summary>False: the bookmark is kept but skipped by the next/previous bookmark commands (and drawn hollow).</summary>
+        /// <summary>False: the bookmark is kept but skipped by the next/previous bookmark commands.</summary>
         public bool CanNavigateTo { get; set; } = true;
 
         internal int LineIndex { get; set; }
-
-        internal void DrawGlyph(Graphics g, Rectangle bounds)
-        {
-            if (CanNavigateTo)
-                g.FillRectangle(Brushes.SteelBlue, bounds);
-            g.DrawRectangle(Pens.Navy, bounds);
-        }
     }
 
     /// <summary>The line indicators of a document, or of one of its lines.</summary>
@@ -168,18 +161,10 @@ namespace ActiproSoftware.SyntaxEditor
         {
             indicator.LineIndex = lineIndex;
             document.LineIndicatorList.Add(indicator);
-            document.OnIndicatorChanged(true);
         }
 
         /// <summary>Removes the indicators with the name.</summary>
-        public void Clear(string name)
-        {
-            foreach (BookmarkLineIndicator indicator in Items.Where(i => i.Name == name).ToList())
-            {
-                document.LineIndicatorList.Remove(indicator);
-                document.OnIndicatorChanged(false);
-            }
-        }
+        public void Clear(string name) => Items.Where(i => i.Name == name).ToList().ForEach(i => document.LineIndicatorList.Remove(i));
 
         public IEnumerator<BookmarkLineIndicator> GetEnumerator() => Items.GetEnumerator();
 

@@ -398,8 +398,7 @@ namespace ActiproSoftware.SyntaxEditor
         private void PaintMargin(Graphics g)
         {
             DocumentLineCollection lines = document.Lines;
-            var glyphs = document.LineIndicators.Select(i => new KeyValuePair<int, Action<Graphics, Rectangle>>(i.LineIndex, i.DrawGlyph))
-                .Concat(document.SpanIndicatorLayers.SelectMany(l => l).Select(i => new KeyValuePair<int, Action<Graphics, Rectangle>>(lines.IndexOf(i.TextRange.FirstOffset), i.DrawGlyph)))
+            var glyphs = document.SpanIndicatorLayers.SelectMany(l => l).Select(i => new KeyValuePair<int, Action<Graphics, Rectangle>>(lines.IndexOf(i.TextRange.FirstOffset), i.DrawGlyph))
                 .ToLookup(p => p.Key, p => p.Value);
             int lineHeight = Font.Height;
             for (int i = lines.IndexOf(LocationToOffset(new Point(textBox.Left + 1, 1))); i < lines.Count; i++)
