@@ -116,20 +116,9 @@ namespace ActiproSoftware.SyntaxEditor
 
         public void SaveFile(string path, LineTerminator lineTerminator) => File.WriteAllText(path, text.Replace("\n", Terminator(lineTerminator)));
 
-        public void SaveFileAsHtml(string path, HtmlExportType exportType, LineTerminator lineTerminator)
-        {
-            var html = new StringBuilder("<html><head><meta charset=\"utf-8\"><title>" + WebUtility.HtmlEncode(Path.GetFileName(Filename)) + "</title></head><body><pre>");
-            ForEachRun((start, end, style) =>
-            {
-                string css = style == null ? string.Empty : (style.ForeColor.IsEmpty ? string.Empty : "color:" + ColorTranslator.ToHtml(style.ForeColor) + ";")
-                    + (style.BackColor.IsEmpty ? string.Empty : "background-color:" + ColorTranslator.ToHtml(style.BackColor) + ";")
-                    + (style.Bold == DefaultableBoolean.True ? "font-weight:bold;" : string.Empty) + (style.Italic == DefaultableBoolean.True ? "font-style:italic;" : string.Empty);
-                string part = WebUtility.HtmlEncode(text.Substring(start, end - start));
-                html.Append(css.Length == 0 ? part : "<span style=\"" + css + "\">" + part + "</span>");
-            });
-            html.Append("</pre></body></html>");
-            File.WriteAllText(path, html.ToString().Replace("\n", Terminator(lineTerminator)));
-        }
+        /// <summary>Writes the text as a plain HTML page, without its colours.</summary>
+        public void SaveFileAsHtml(string path, HtmlExportType exportType, LineTerminator lineTerminator) =>
+            File.WriteAllText(path, ("<html><head><meta charset=\"utf-8\"></head><body><pre>" + WebUtility.HtmlEncode(text) + "</pre></body></html>").Replace("\n", Terminator(lineTerminator)));
 
         public void SaveFileAsRtf(string path, Font font, LineTerminator lineTerminator)
         {
