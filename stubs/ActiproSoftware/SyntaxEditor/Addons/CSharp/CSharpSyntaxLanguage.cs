@@ -16,12 +16,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp
     /// <summary>C#: token keys are Roslyn's kind names (IdentifierToken, ClassKeyword, WhitespaceTrivia, …).</summary>
     public class CSharpSyntaxLanguage : DotNetSyntaxLanguage, ISemanticParserServiceProcessor
     {
-        private static readonly HashSet<SyntaxKind> ContextualKeywords = new HashSet<SyntaxKind>
-        {
-            SyntaxKind.VarKeyword, SyntaxKind.GetKeyword, SyntaxKind.SetKeyword, SyntaxKind.AddKeyword, SyntaxKind.RemoveKeyword,
-            SyntaxKind.PartialKeyword, SyntaxKind.AsyncKeyword, SyntaxKind.AwaitKeyword, SyntaxKind.YieldKeyword, SyntaxKind.NameOfKeyword
-        };
-
         public CSharpSyntaxLanguage() : base("C#")
         {
             HighlightingStyles.Add(new HighlightingStyle("DefaultStyle", null, Color.Black, Color.Empty));
@@ -46,8 +40,7 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp
             {
                 foreach (SyntaxTrivia trivia in token.LeadingTrivia)
                     Add(tokens, trivia.FullSpan, trivia.Kind());
-                SyntaxKind contextual = token.IsKind(SyntaxKind.IdentifierToken) ? SyntaxFacts.GetContextualKeywordKind(token.ValueText) : SyntaxKind.None;
-                Add(tokens, token.Span, ContextualKeywords.Contains(contextual) ? contextual : token.Kind());
+                Add(tokens, token.Span, token.Kind());
                 foreach (SyntaxTrivia trivia in token.TrailingTrivia)
                     Add(tokens, trivia.FullSpan, trivia.Kind());
             }
@@ -162,7 +155,7 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp
                         node.Add(item, item.Identifier.Text, FieldImage, item.Identifier.SpanStart, TextRange.Deleted);
                 }
                 else if (@delegate != null)
-                    parent.Add(member, "delegate " + @delegate.ReturnType + " " + @delegate.Identifier.Text + Parameters(@delegate.ParameterList.Parameters), DelegateImage, @delegate.Identifier.SpanStart, TextRange.Deleted);
+                    parent.Add(member, "delegate " + @delegate.Identifier.Text, DelegateImage, @delegate.Identifier.SpanStart, TextRange.Deleted);
                 else if (method != null)
                 {
                     SyntaxToken name = NameOf(method);
@@ -174,7 +167,7 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp
                     var indexer = property as IndexerDeclarationSyntax;
                     var @event = property as EventDeclarationSyntax;
                     SyntaxToken name = indexer != null ? indexer.ThisKeyword : @event != null ? @event.Identifier : ((PropertyDeclarationSyntax)property).Identifier;
-                    string text = (@event != null ? "event " : "") + property.Type + " " + name.Text + (indexer != null ? Parameters(indexer.ParameterList.Parameters, "[", "]") : "");
+                    string text = (@event != null ? "event " : "") + property.Type + " " + name.Text;
                     TextRange body = property.AccessorList == null ? TextRange.Deleted : Block(property.AccessorList.OpenBraceToken, property.AccessorList.CloseBraceToken);
                     parent.Add(member, text, @event != null ? EventImage : PropertyImage, name.SpanStart, body);
                 }
@@ -208,15 +201,15 @@ namespace ActiproSoftware.SyntaxEditor.Addons.CSharp
             if (m != null)
                 return m.ReturnType + " " + m.Identifier.Text + m.TypeParameterList;
             if (o != null)
-                return o.ReturnType + " operator " + o.OperatorToken.Text;
+                return "operator " + o.OperatorToken.Text;
             if (v != null)
-                return v.ImplicitOrExplicitKeyword.Text + " operator " + v.Type;
+                return "operator " + v.Type;
             var d = method as DestructorDeclarationSyntax;
             return d != null ? "~" + d.Identifier.Text : ((ConstructorDeclarationSyntax)method).Identifier.Text;
         }
 
-        private static string Parameters(IEnumerable<ParameterSyntax> parameters, string open = "(", string close = ")") =>
-            open + string.Join(", ", parameters.Select(p => p.Type?.ToString() ?? p.Identifier.Text)) + close;
+        private static string Parameters(IEnumerable<ParameterSyntax> parameters) =>
+            "(" + string.Join(", ", parameters.Select(p => p.Type?.ToString() ?? p.Identifier.Text)) + ")";
 
         #endregion
     }
