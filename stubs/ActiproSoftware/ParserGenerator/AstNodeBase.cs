@@ -37,8 +37,6 @@ namespace ActiproSoftware.SyntaxEditor.ParserGenerator
             set { startOffset = value.StartOffset; endOffset = value.EndOffset; }
         }
 
-        public int StartOffset { get { return startOffset; } set { startOffset = value; } }
-
         public int EndOffset { get { return endOffset; } set { endOffset = value; } }
 
         public bool HasStartOffset => startOffset >= 0;

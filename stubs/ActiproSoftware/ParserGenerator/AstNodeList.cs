@@ -16,8 +16,6 @@ namespace ActiproSoftware.SyntaxEditor.ParserGenerator
 
         public int Count => nodes.Count;
 
-        public AstNodeBase this[int index] => nodes[index];
-
         IAstNode IAstNodeList.this[int index] => nodes[index];
 
         /// <summary>Appends <paramref name="node"/> under <paramref name="contextID"/>.</summary>

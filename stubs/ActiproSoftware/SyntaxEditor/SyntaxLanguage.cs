@@ -202,8 +202,6 @@ namespace ActiproSoftware.SyntaxEditor
     {
         private readonly List<ILexicalState> items = new List<ILexicalState>();
 
-        public int Count => items.Count;
-
         /// <summary>The state with the key, or null.</summary>
         public ILexicalState this[string key] => items.Find(s => s.Key == key);
 
@@ -226,23 +224,11 @@ namespace ActiproSoftware.SyntaxEditor
         Regex
     }
 
-    /// <summary>A group of patterns that makes tokens of one key and style.</summary>
+    /// <summary>A group of patterns that makes tokens of one key and style (kept for the callers: the plain dynamic languages do not lex with it).</summary>
     public class LexicalPatternGroup
     {
         public LexicalPatternGroup(LexicalPatternType type, string tokenKey, HighlightingStyle style, string pattern)
         {
-            PatternType = type;
-            TokenKey = tokenKey;
-            Style = style;
-            Pattern = pattern;
         }
-
-        public LexicalPatternType PatternType { get; }
-
-        public string TokenKey { get; }
-
-        public HighlightingStyle Style { get; }
-
-        public string Pattern { get; }
     }
 }
