@@ -657,11 +657,10 @@ namespace ActiproSoftware.SyntaxEditor
                 if (lines == null)
                     return;
                 int count = (int)lines.GetType().GetField("lines", flags).GetValue(lines);
+                System.Reflection.MethodInfo getLine = lines.GetType().GetMethod("GetLine", flags);
+                System.Reflection.MethodInfo streamline = getLine.ReturnType.GetMethod("Streamline", flags);
                 for (int i = 1; i <= count; i++)
-                {
-                    object line = lines.GetType().GetMethod("GetLine", flags).Invoke(lines, new object[] { i });
-                    line.GetType().GetMethod("Streamline", flags).Invoke(line, new object[] { count });
-                }
+                    streamline.Invoke(getLine.Invoke(lines, new object[] { i }), new object[] { count });
             }
 
             protected override bool ProcessCmdKey(ref Message msg, Keys keyData) => editor.HandleKey(keyData) || base.ProcessCmdKey(ref msg, keyData);
