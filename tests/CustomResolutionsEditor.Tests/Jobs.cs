@@ -129,13 +129,14 @@ public class Jobs : EditorTest
         using (var m = Ui.Main())
         {
             Ui.Editor(m).Text = string.Join("\n", Enumerable.Range(1, 300).Select(i => "line " + i));
-            int pages = 0;
+            int pages = 0, again = 0;              // printing from the preview runs the pages again
             // Mono's preview control cannot lay out pages without a printer and says so; the program's own paging is driven here.
             Ui.Allowed.Add(f => Ui.IsMessageBox(f) && Ui.MessageText(f).Contains("printer"));
-            Ui.When("PrintPreviewDialog", f => { pages = Pages(((PrintPreviewDialog)f).Document); f.Close(); });
+            Ui.When("PrintPreviewDialog", f => { pages = Pages(((PrintPreviewDialog)f).Document); again = Pages(((PrintPreviewDialog)f).Document); f.Close(); });
             Ui.Click(m, "filePrintPreviewMenuItem");
             Assert.True(Ui.AllAnswered());
             Assert.InRange(pages, 2, 98);
+            Assert.Equal(pages, again);
             Ui.MessageBox("OK");
             Ui.Click(m, "filePrintMenuItem");
             Ui.MessageBox("OK");
@@ -154,6 +155,7 @@ public class Jobs : EditorTest
         {
             int pages = 0;
             System.Drawing.Printing.PrintPageEventArgs e;
+            Ui.Call(doc, "OnBeginPrint", new System.Drawing.Printing.PrintEventArgs());
             do
             {
                 e = new System.Drawing.Printing.PrintPageEventArgs(g, new Rectangle(100, 100, 650, 900), new Rectangle(0, 0, 850, 1100), null);

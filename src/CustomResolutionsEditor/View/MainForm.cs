@@ -311,7 +311,7 @@ namespace CustomResolutionsEditor.View
 
                 RegHelpers.SaveRegistryString(RegMain, "CREditor_Height", CREditor_Height.ToString());
                 RegHelpers.SaveRegistryString(RegMain, "CREditor_Width", CREditor_Width.ToString());
-                RegHelpers.SaveRegistryString(RegMain, "CREditor_WindowState", WindowState.ToString());
+                RegHelpers.SaveRegistryString(RegMain, "CREditor_WindowState", (WindowState == FormWindowState.Minimized ? FormWindowState.Normal : WindowState).ToString());
                 // The getters are read at shutdown, so off-screen positions have already been
                 // replaced by the centred defaults before saving.
                 RegHelpers.SaveRegistryString(RegMain, "CREditor_Top", CREditor_Top.ToString());
@@ -1926,6 +1926,8 @@ namespace CustomResolutionsEditor.View
                         // over to the next page.
                         int max_measured_symbols_per_page = 8192;
                         Font PageFont = this.editor.Font;
+                        // Each print run (the preview, then printing from it) starts from the whole text.
+                        pdoc.BeginPrint += delegate { PrintString = editor.Document.Text; };
                         pdoc.PrintPage += delegate(object sender, PrintPageEventArgs printArgs)
                         {
                             try

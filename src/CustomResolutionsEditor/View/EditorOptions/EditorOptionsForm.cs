@@ -454,8 +454,10 @@ namespace CustomResolutionsEditor.View.EditorOptions {
 			sampleLabel.Font = fonts[index];
 			
 			// Select the font
-			defaultFontFaceComboBox.SelectedIndex = defaultFontFaceComboBox.FindStringExact(fonts[index].Name);
-			defaultFontSizeComboBox.SelectedIndex = defaultFontSizeComboBox.FindStringExact(Math.Round(fonts[index].SizeInPoints).ToString());
+			// (selecting the face rebuilds fonts[index] with the size shown, so the language's own font is read first)
+			Font font = fonts[index];
+			defaultFontFaceComboBox.SelectedIndex = defaultFontFaceComboBox.FindStringExact(font.Name);
+			defaultFontSizeComboBox.SelectedIndex = defaultFontSizeComboBox.FindStringExact(Math.Round(font.SizeInPoints).ToString());
 		}
 		#endregion
 
