@@ -86,7 +86,7 @@ public class SimpleLanguageTests : IDisposable
         Assert.Equal("CommentStyle Green", styles["Single-line comment"]);
         Assert.Equal("CommentStyle Green", styles["Multi-line comment"]);
         Assert.Equal("NumberStyle Purple", styles["Number"]);
-        Assert.Equal("DefaultStyle 0", styles["Identifier"]);   // M5: the default state has its style
+        Assert.Equal("DefaultStyle 0", styles["Identifier"]);   // the default state has its style
         var box = Box;
         Ui.Pump(300);   // the editor shows them so, on tab-indented lines too
         box.Select(Doc.Text.IndexOf("function Add"), 8);

@@ -39,7 +39,7 @@ namespace ActiproSoftware.SyntaxEditor
             }
         }
 
-        /// <summary>Raised when IsUpdating goes back to false (H1 repaints on it).</summary>
+        /// <summary>Raised when IsUpdating goes back to false (the documents using the language repaint on it).</summary>
         internal event EventHandler Updated;
 
         /// <summary>The language and the languages it hosts.</summary>
