@@ -100,7 +100,7 @@ function IncrementAndMultiply(x, y) {
 			offset = textStream.Offset;
 			// Only identifiers get quick info. Keywords, numbers and punctuation return null, but
 			// offset has still been moved to their token start.
-			if (textStream.Token.ID != 9)	// Identifier
+			if (textStream.Token.ID != SimpleTokenID.Identifier)
 				return null;
 			string identifierName = textStream.TokenText;
 
@@ -260,7 +260,7 @@ function IncrementAndMultiply(x, y) {
 				if (textStream.Offset > 0)
 				{
 					textStream.GoToPreviousToken();
-					if (textStream.Token.ID == 9)	// Identifier
+					if (textStream.Token.ID == SimpleTokenID.Identifier)
 						replacementRange = textStream.Token.TextRange;
 				}
 			}
@@ -346,16 +346,15 @@ function IncrementAndMultiply(x, y) {
 			// Look for the method name (token immediately preceding the open parentheses)
 			//
 			TextStream textStream = syntaxEditor.Document.GetTextStream(offset);
-			// offset is the position just after "(", so the tokens before it must be "(" (ID 18)
-			// and then an identifier (ID 9), with no whitespace between, for a call to be
-			// recognised.
+			// offset is the position just after "(", so the tokens before it must be "(" and then
+			// an identifier, with no whitespace between, for a call to be recognised.
 			if (!textStream.IsAtTokenStart)
 				textStream.GoToCurrentTokenStart();
 			textStream.GoToPreviousToken();
-			if (textStream.Token.ID != 18)	// "("
+			if (textStream.Token.ID != SimpleTokenID.OpenParenthesis)
 				return false;
 			textStream.GoToPreviousToken();
-			if (textStream.Token.ID != 9)	// Identifier
+			if (textStream.Token.ID != SimpleTokenID.Identifier)
 				return false;
 			string token = textStream.TokenText;
 
@@ -503,7 +502,7 @@ function IncrementAndMultiply(x, y) {
 		public override IToken CreateDocumentEndToken(int startOffset, ILexicalState lexicalState)
 		{
 			// A zero-length token carrying ID 1, which GetTokenString reports as "Document end".
-			return new SimpleToken(startOffset, 0, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, (byte)1));
+			return new SimpleToken(startOffset, 0, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, SimpleTokenID.DocumentEnd));
 		}
 
 		/// <summary>
@@ -516,7 +515,7 @@ function IncrementAndMultiply(x, y) {
 		public override IToken CreateInvalidToken(int startOffset, int length, ILexicalState lexicalState)
 		{
 			// ID 0 marks invalid text. It has no entry in GetTokenString, so its name is null.
-			return new SimpleToken(startOffset, length, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, (byte)0));
+			return new SimpleToken(startOffset, length, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, SimpleTokenID.Invalid));
 		}
 
 		/// <summary>
@@ -565,11 +564,11 @@ function IncrementAndMultiply(x, y) {
 
 			switch (tokenID)
 			{
-				case 6:	// Single-line comment
-				case 7:	// Multi-line comment
+				case SimpleTokenID.SingleLineComment:
+				case SimpleTokenID.MultiLineComment:
 					return this.HighlightingStyles["CommentStyle"];
 
-				case 8:	// Number
+				case SimpleTokenID.Number:
 					return this.HighlightingStyles["NumberStyle"];
 			}
 
@@ -601,49 +600,49 @@ function IncrementAndMultiply(x, y) {
 			{
 				// Special Tokens
 				//
-				case 1:
+				case SimpleTokenID.DocumentEnd:
 					return "Document end";
-				case 4:
+				case SimpleTokenID.Whitespace:
 					return "Whitespace";
-				case 5:
+				case SimpleTokenID.LineTerminator:
 					return "Line terminator";
-				case 6:
+				case SimpleTokenID.SingleLineComment:
 					return "Single-line comment";
-				case 7:
+				case SimpleTokenID.MultiLineComment:
 					return "Multi-line comment";
-				case 8:
+				case SimpleTokenID.Number:
 					return "Number";
-				case 9:
+				case SimpleTokenID.Identifier:
 					return "Identifier";
 				
 				//
 				// Operator/Punctuators Tokens
 				//
-				case 16:
+				case SimpleTokenID.OpenCurlyBrace:
 					return "{";
-				case 17:
+				case SimpleTokenID.CloseCurlyBrace:
 					return "}";
-				case 18:
+				case SimpleTokenID.OpenParenthesis:
 					return "(";
-				case 19:
+				case SimpleTokenID.CloseParenthesis:
 					return ")";
-				case 20:
+				case SimpleTokenID.Comma:
 					return ",";
-				case 21:
+				case SimpleTokenID.SemiColon:
 					return ";";
-				case 22:
+				case SimpleTokenID.Addition:
 					return "+";
-				case 23:
+				case SimpleTokenID.Subtraction:
 					return "-";
-				case 24:
+				case SimpleTokenID.Multiplication:
 					return "*";
-				case 25:
+				case SimpleTokenID.Division:
 					return "/";
-				case 26:
+				case SimpleTokenID.Assignment:
 					return "=";
-				case 27:
+				case SimpleTokenID.Equality:
 					return "==";
-				case 28:
+				case SimpleTokenID.Inequality:
 					return "!=";
 			}
 
@@ -743,7 +742,7 @@ function IncrementAndMultiply(x, y) {
 			else if (item.Tag is Identifier)
 			{
 				Identifier identifier = (Identifier)item.Tag;
-				if ((identifier.ParentNode is FunctionDeclaration) && (identifier.ContextID == (int)FunctionDeclaration.ParameterContextID))
+				if ((identifier.ParentNode is FunctionDeclaration) && (identifier.ContextID == FunctionDeclaration.ParameterContextID))
 					item.Description = this.GetQuickInfoForFunctionParameter(syntaxEditor, identifier, false);
 			}
 			else
@@ -841,7 +840,7 @@ function IncrementAndMultiply(x, y) {
 			// skipped and TextRange.Deleted reports that nothing changed. It runs again once the
 			// data changes.
 			if (!SemanticParserService.HasPendingRequest(SemanticParserServiceRequest.GetParseHashKey(document, document)))
-				return new CollapsibleNodeOutliningParser().UpdateOutlining(document, parseTextRange, (IAstNode)(document.SemanticParseData as CompilationUnit));
+				return new CollapsibleNodeOutliningParser().UpdateOutlining(document, parseTextRange, document.SemanticParseData as CompilationUnit);
 			return TextRange.Deleted;
 		}
 
@@ -923,12 +922,12 @@ function IncrementAndMultiply(x, y) {
 				{
 					// Closed "}" and ")" groups are jumped over whole, so commas and parentheses
 					// of nested calls do not end the search.
-					case 17:	// "}"
-					case 19:	// ")"
+					case SimpleTokenID.CloseCurlyBrace:
+					case SimpleTokenID.CloseParenthesis:
 						textStream.GoToPreviousMatchingToken(token);
 						break;
 
-					case 18:	// "("
+					case SimpleTokenID.OpenParenthesis:
 						// Points just after "(", which is the offset ShowParameterInfoCore
 						// expects.
 						offset = token.EndOffset;
