@@ -792,38 +792,38 @@ namespace CustomResolutionsEditor.View
             this.mainMenu.ImageList.ImageSize = new System.Drawing.Size((int)(24 / dh.PixelSize), (int)(24 / dh.PixelSize));
             this.TSMain.ImageScalingSize = new System.Drawing.Size((int)(24 / dh.PixelSize), (int)(24 / dh.PixelSize));
 
-            this.tsFileNew.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Document_24".ToString()).BitmapSrc;
-            this.tsOpen.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Open_24".ToString()).BitmapSrc;
-            this.tsSave.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Save_24".ToString()).BitmapSrc;
-            this.tsEditCut.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Cut_24".ToString()).BitmapSrc;
-            this.tsEditCopy.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Copy_24".ToString()).BitmapSrc;
-            this.tsEditPaste.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Paste_24".ToString()).BitmapSrc;
-            this.tsEditDelete.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Delete_24".ToString()).BitmapSrc;
-            this.tsEditUndo.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Undo_24".ToString()).BitmapSrc;
-            this.tsEditRedo.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Redo_24".ToString()).BitmapSrc;
-            this.tsCompile.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Compile_24".ToString()).BitmapSrc;
-            this.tsCompileDebug.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Compile1_24".ToString()).BitmapSrc;
-            this.tsSearchFindReplace.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Find_24".ToString()).BitmapSrc;
-            this.tsExportVS2010.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("VS2010_24".ToString()).BitmapSrc;
-            this.tsExportVS2010Express.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("VS2010Express_24".ToString()).BitmapSrc;
+            this.tsFileNew.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Document_24").BitmapSrc;
+            this.tsOpen.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Open_24").BitmapSrc;
+            this.tsSave.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Save_24").BitmapSrc;
+            this.tsEditCut.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Cut_24").BitmapSrc;
+            this.tsEditCopy.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Copy_24").BitmapSrc;
+            this.tsEditPaste.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Paste_24").BitmapSrc;
+            this.tsEditDelete.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Delete_24").BitmapSrc;
+            this.tsEditUndo.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Undo_24").BitmapSrc;
+            this.tsEditRedo.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Redo_24").BitmapSrc;
+            this.tsCompile.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Compile_24").BitmapSrc;
+            this.tsCompileDebug.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Compile1_24").BitmapSrc;
+            this.tsSearchFindReplace.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Find_24").BitmapSrc;
+            this.tsExportVS2010.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("VS2010_24").BitmapSrc;
+            this.tsExportVS2010Express.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("VS2010Express_24").BitmapSrc;
 
-            this.fileNewMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Document_24".ToString()).BitmapSrc;
-            this.fileOpenMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Open_24".ToString()).BitmapSrc;
-            this.fileSaveMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Save_24".ToString()).BitmapSrc;
-            this.fileExportMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("VS2010_24".ToString()).BitmapSrc;
-            this.fileExportExpressMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("VS2010Express_24".ToString()).BitmapSrc;
-            this.filePrintMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Print_24".ToString()).BitmapSrc;
+            this.fileNewMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Document_24").BitmapSrc;
+            this.fileOpenMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Open_24").BitmapSrc;
+            this.fileSaveMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Save_24").BitmapSrc;
+            this.fileExportMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("VS2010_24").BitmapSrc;
+            this.fileExportExpressMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("VS2010Express_24").BitmapSrc;
+            this.filePrintMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Print_24").BitmapSrc;
 
-            this.editUndoMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Undo_24".ToString()).BitmapSrc;
-            this.editRedoMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Redo_24".ToString()).BitmapSrc;
-            this.editCutMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Cut_24".ToString()).BitmapSrc;
-            this.editCopyMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Copy_24".ToString()).BitmapSrc;
-            this.editPasteMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Paste_24".ToString()).BitmapSrc;
-            this.editDeleteMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Delete_24".ToString()).BitmapSrc;
-            this.searchFindMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Find_24".ToString()).BitmapSrc;
-            this.mCompile.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Compile_24".ToString()).BitmapSrc;
-            this.mCompileDebug.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Compile1_24".ToString()).BitmapSrc;
-            this.helpContentsMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("About_24".ToString()).BitmapSrc;
+            this.editUndoMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Undo_24").BitmapSrc;
+            this.editRedoMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Redo_24").BitmapSrc;
+            this.editCutMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Cut_24").BitmapSrc;
+            this.editCopyMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Copy_24").BitmapSrc;
+            this.editPasteMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Paste_24").BitmapSrc;
+            this.editDeleteMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Delete_24").BitmapSrc;
+            this.searchFindMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Find_24").BitmapSrc;
+            this.mCompile.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Compile_24").BitmapSrc;
+            this.mCompileDebug.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("Compile1_24").BitmapSrc;
+            this.helpContentsMenuItem.Image = VisualLibrary.DpiAwareImage.ImageByImageCode("About_24").BitmapSrc;
 
 
 

@@ -140,7 +140,7 @@ namespace CustomResolutionsEditor.View
                     if (RegHelpers.ReadRegistryString(RegMain, "CREditor_WindowState", ref temp))
                     {
                         // Enum.Parse throws if the stored value is not a FormWindowState name.
-                        _CREditor_WindowState = (FormWindowState)Enum.Parse(typeof(FormWindowState), temp.ToString());
+                        _CREditor_WindowState = (FormWindowState)Enum.Parse(typeof(FormWindowState), temp);
                     }
                     else
                     {
@@ -277,7 +277,7 @@ namespace CustomResolutionsEditor.View
                     ass = Assembly.LoadFile(CRTypesFile);
                     dotNetProjectResolver.AddExternalReference(ass);
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                     MessageBox.Show(String.Format(Resources.MsgNotLoaded, "CustomResolutionsTypes.dll"));
                 }
@@ -643,23 +643,23 @@ namespace CustomResolutionsEditor.View
 
                 // If no namespace is found, a name made unique by the current tick count is used.
                 string CRid = string.Format("CustomReslution{0}", DateTime.Now.Ticks);
-                string temp = CRid;
+                string projectName = CRid;
                 if (startIndex > -1)
 
                 {
                     startIndex += 9;
                     endIndex = editor.Text.IndexOf("{", startIndex);
-                    temp = editor.Text.Substring(startIndex, endIndex - startIndex).Trim(new char[] { ' ', '\r', '\n', '\t' });
+                    projectName = editor.Text.Substring(startIndex, endIndex - startIndex).Trim(new char[] { ' ', '\r', '\n', '\t' });
                 }
 
                 int xi = 1;
-                string CRname = temp;
+                string CRname = projectName;
                 // The export folder gets a numeric suffix until it is free. For example, MyChart,
                 // then MyChart1, then MyChart2. The project files inside still use the unsuffixed
                 // name.
                 while (Directory.Exists(Path.Combine(baseDir, CRname)))
                 {
-                    CRname = string.Format("{0}{1}", temp, xi);
+                    CRname = string.Format("{0}{1}", projectName, xi);
                     xi++;
                 }
                 var guid = Guid.NewGuid().ToString();
@@ -671,26 +671,26 @@ namespace CustomResolutionsEditor.View
                     // The {0} to {3} placeholders in the solution template are filled with a
                     // solution GUID, the project name, the project GUID shared with the csproj,
                     // and the IDE label.
-                    string sln = (Resources.TemplateImportSln.Replace("{0}", Guid.NewGuid().ToString().ToUpperInvariant()).Replace("{1}", temp).Replace("{2}", guid.ToUpperInvariant()).Replace("{3}", isExpress ? "Visual C# Express 2010" : "Visual Studio 2010"));
-                    File.WriteAllText(Path.Combine(baseDir, CRname, string.Format("{0}.sln", temp)), sln);
-                    FileHelper.GrantAccess(Path.Combine(baseDir, CRname, string.Format("{0}.sln", temp)));
+                    string sln = (Resources.TemplateImportSln.Replace("{0}", Guid.NewGuid().ToString().ToUpperInvariant()).Replace("{1}", projectName).Replace("{2}", guid.ToUpperInvariant()).Replace("{3}", isExpress ? "Visual C# Express 2010" : "Visual Studio 2010"));
+                    File.WriteAllText(Path.Combine(baseDir, CRname, string.Format("{0}.sln", projectName)), sln);
+                    FileHelper.GrantAccess(Path.Combine(baseDir, CRname, string.Format("{0}.sln", projectName)));
 
-                    Directory.CreateDirectory(Path.Combine(baseDir, CRname, temp));
-                    FileHelper.GrantAccess(Path.Combine(baseDir, CRname, temp));
+                    Directory.CreateDirectory(Path.Combine(baseDir, CRname, projectName));
+                    FileHelper.GrantAccess(Path.Combine(baseDir, CRname, projectName));
                     // The project GUID written into the csproj is the same one used in the
                     // solution, so the solution can reference the project.
-                    string csproj = Resources.TemplateImportCsproj.Replace("{0}", guid.ToUpperInvariant()).Replace("{1}", temp).Replace("{2}", ProductPathInfo.ProductPathInfo.ProductPath).Replace("{3}", string.Format(@"{0}CRUtility.exe",ProductPathInfo.ProductPathInfo.ProductPath)).Replace("{4}", Path.GetDirectoryName(editor.Document.Filename));
-                    File.WriteAllText(Path.Combine(baseDir, CRname, temp, string.Format("{0}.csproj", temp)), csproj);
-                    FileHelper.GrantAccess(Path.Combine(baseDir, CRname, temp, string.Format("{0}.csproj", temp)));
+                    string csproj = Resources.TemplateImportCsproj.Replace("{0}", guid.ToUpperInvariant()).Replace("{1}", projectName).Replace("{2}", ProductPathInfo.ProductPathInfo.ProductPath).Replace("{3}", string.Format(@"{0}CRUtility.exe",ProductPathInfo.ProductPathInfo.ProductPath)).Replace("{4}", Path.GetDirectoryName(editor.Document.Filename));
+                    File.WriteAllText(Path.Combine(baseDir, CRname, projectName, string.Format("{0}.csproj", projectName)), csproj);
+                    FileHelper.GrantAccess(Path.Combine(baseDir, CRname, projectName, string.Format("{0}.csproj", projectName)));
 
-                    File.WriteAllText(Path.Combine(baseDir, CRname, temp, "Plugin.cs"), editor.Text);
-                    FileHelper.GrantAccess(Path.Combine(baseDir, CRname, temp, "Plugin.cs"));
+                    File.WriteAllText(Path.Combine(baseDir, CRname, projectName, "Plugin.cs"), editor.Text);
+                    FileHelper.GrantAccess(Path.Combine(baseDir, CRname, projectName, "Plugin.cs"));
 
-                    Directory.CreateDirectory(Path.Combine(baseDir, CRname, temp, "Properties"));
-                    FileHelper.GrantAccess(Path.Combine(baseDir, CRname, temp, "Properties"));
-                    string assemblyInfo = Resources.TemplateImportAssemblyInfo.Replace("{0}", temp).Replace("{1}", Guid.NewGuid().ToString());
-                    File.WriteAllText(Path.Combine(baseDir, CRname, temp, @"Properties\AssemblyInfo.cs"), assemblyInfo);
-                    FileHelper.GrantAccess(Path.Combine(baseDir, CRname, temp, @"Properties\AssemblyInfo.cs"));
+                    Directory.CreateDirectory(Path.Combine(baseDir, CRname, projectName, "Properties"));
+                    FileHelper.GrantAccess(Path.Combine(baseDir, CRname, projectName, "Properties"));
+                    string assemblyInfo = Resources.TemplateImportAssemblyInfo.Replace("{0}", projectName).Replace("{1}", Guid.NewGuid().ToString());
+                    File.WriteAllText(Path.Combine(baseDir, CRname, projectName, @"Properties\AssemblyInfo.cs"), assemblyInfo);
+                    FileHelper.GrantAccess(Path.Combine(baseDir, CRname, projectName, @"Properties\AssemblyInfo.cs"));
 
 
                 }
@@ -708,7 +708,7 @@ namespace CustomResolutionsEditor.View
                     try
                     {
                         Process importPluginInVS = new System.Diagnostics.Process();
-                        importPluginInVS.StartInfo = new System.Diagnostics.ProcessStartInfo(Path.Combine(baseDir, CRname, string.Format("{0}.sln", temp)));
+                        importPluginInVS.StartInfo = new System.Diagnostics.ProcessStartInfo(Path.Combine(baseDir, CRname, string.Format("{0}.sln", projectName)));
                         importPluginInVS.Start();
                     }
                     catch (Exception ex)
@@ -1125,7 +1125,7 @@ namespace CustomResolutionsEditor.View
             {
                 // Add a smart tag so the user can undo the paste operation 
                 this.editor.IntelliPrompt.SmartTag.Add(new SmartTag("Paste",
-                    ((VisualLibrary.DpiAwareImage)VisualLibrary.DpiAwareImage.ImageByImageCode("Paste_24")).BitmapSrc,
+                    VisualLibrary.DpiAwareImage.ImageByImageCode("Paste_24").BitmapSrc,
                     "Options for <b>post-paste</b> operations."),
                         new TextRange(Math.Max(0, editor.Caret.Offset - e.Text.Length), editor.Caret.Offset));
 
@@ -2362,8 +2362,8 @@ namespace CustomResolutionsEditor.View
                     // no manager service responds.
                     int startIndex = editor.Text.IndexOf("namespace") + 9;
                     int endIndex = editor.Text.IndexOf("{", startIndex);
-                    string temp = editor.Text.Substring(startIndex, endIndex - startIndex).Trim(new char[] { ' ', '\r', '\n', '\t' });
-                    dllName = string.Format("{0}.dll", Path.Combine(Path.GetDirectoryName(editor.Document.Filename), temp));
+                    string namespaceName = editor.Text.Substring(startIndex, endIndex - startIndex).Trim(new char[] { ' ', '\r', '\n', '\t' });
+                    dllName = string.Format("{0}.dll", Path.Combine(Path.GetDirectoryName(editor.Document.Filename), namespaceName));
                 }
             }
             else
@@ -2412,7 +2412,7 @@ namespace CustomResolutionsEditor.View
                     }
 
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                     isStop = true;
                 }
@@ -2461,17 +2461,17 @@ namespace CustomResolutionsEditor.View
                 // widened to the longest message plus 10 pixels.
                 for (int i = 0; ((i < 100) && (i < compilerResult.Errors.Count)); i++)
                 {
-                    CompilerError _compilerError = compilerResult.Errors[i];
-                    ListViewItem lvItem = new ListViewItem(new string[] { _compilerError.Line.ToString(), _compilerError.Column.ToString(), _compilerError.ErrorText });
-                    var tempWith = TextRenderer.MeasureText(_compilerError.ErrorText, errorsListView.Font);
-                    int slen = tempWith.Width + 10;
+                    CompilerError compilerError = compilerResult.Errors[i];
+                    ListViewItem lvItem = new ListViewItem(new string[] { compilerError.Line.ToString(), compilerError.Column.ToString(), compilerError.ErrorText });
+                    var textSize = TextRenderer.MeasureText(compilerError.ErrorText, errorsListView.Font);
+                    int slen = textSize.Width + 10;
                     if (maxMesSize < slen)
                     {
                         maxMesSize = slen;
                     }
                     // CodeDOM error lines and columns are 1-based, hence the -1 to index Lines
                     // and to offset into the line.
-                    lvItem.Tag = new TextRange(this.editor.Document.Lines[_compilerError.Line - 1].StartOffset + _compilerError.Column - 1);
+                    lvItem.Tag = new TextRange(this.editor.Document.Lines[compilerError.Line - 1].StartOffset + compilerError.Column - 1);
                     errorsListView.Items.Add(lvItem);
                 }
                 this.messageColumnHeader.Width = maxMesSize;
@@ -2761,7 +2761,6 @@ namespace CustomResolutionsEditor.View
                         if (PluginCallBack.RegisterProject(ref _tempPath, UserPluginProject.Name, UserPluginProject.Vendor, UserPluginProject.Description, guid, out _path))
                         {
 
-                            var dir = Path.Combine(ProductPathInfo.ProductPathInfo.DefaultCustomResolutionsPath, _path);
                             if (File.Exists(_tempPath))
                             {
 
@@ -2780,7 +2779,7 @@ namespace CustomResolutionsEditor.View
                         {
                             File.Delete(tempPath);
                         }
-                        catch (Exception exc)
+                        catch (Exception)
                         {
                         }
                     }
@@ -2812,7 +2811,7 @@ namespace CustomResolutionsEditor.View
                     Trace.WriteLine("Document loaded in " + (DateTime.Now - now).ToString());
                     return true;
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
             }
